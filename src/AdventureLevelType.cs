@@ -8,6 +8,10 @@ public enum AdventureLevelType
     /// </summary>
     有尽模式,
     /// <summary>
+    /// 煤炭发电厂
+    /// </summary>
+    煤炭发电厂 = 有尽模式,
+    /// <summary>
     /// 无尽模式
     /// </summary>
     无尽模式

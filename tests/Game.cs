@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using Host;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>One run of the game on its own data folder, driven by the host's typed commands.</summary>
+    public sealed class Game : IDisposable
+    {
+        public readonly string Folder;
+
+        public Game(string scene = null, string folder = null)
+        {
+            Folder = folder ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+            Start(scene);
+        }
+
+        /// <summary>Starts the game again on the same folder, as a second run would.</summary>
+        public void Start(string scene = null)
+        {
+            Program.AddScenes();
+            StaticPropertyScript.isUseFengDeZhuFu = StaticPropertyScript.isUseHuDun = StaticPropertyScript.isUseWuDiFangHu = false;
+            UnityEngine.Random.generator = new System.Random(7);
+            Engine.Start(Folder, scene);
+            Engine.Frame();
+        }
+
+        public void Run(params string[] commands)
+        {
+            foreach (string command in commands) Commands.Run(command);
+        }
+
+        /// <summary>What the commands print, as the player would read it.</summary>
+        public string Output(params string[] commands)
+        {
+            TextWriter saved = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            try { Run(commands); }
+            finally { Console.SetOut(saved); }
+            return output.ToString();
+        }
+
+        public static GameObject Find(string path) { return GameObject.Find(path); }
+        public static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
+        public static bool Shown(string path) { return GameObject.Find(path) != null; }
+
+        public void Dispose()
+        {
+            Assert.Equal(0, Engine.Errors);
+        }
+    }
+}
