@@ -106,8 +106,8 @@ namespace Host
             ui.mainMenuObj = menu;
             GameObject bar = Obj("ButtonBar", menu);
             TweenPosition barTween = bar.Tween<TweenPosition>();
-            barTween.from = new Vector3(0, 0, 0);
-            barTween.to = new Vector3(0, -300, 0);
+            barTween.from = new Vector3(0, -300, 0);
+            barTween.to = new Vector3(0, 0, 0);
             barTween.duration = 0.3f;
             ui.tweenPosBtn = bar;
             Button("ShrinkBtn", menu, ui.BtnShrink);

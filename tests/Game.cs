@@ -19,6 +19,15 @@ namespace Tests
             Start(scene);
         }
 
+        /// <summary>A player whose saved prefs the setup writes before the scene starts.</summary>
+        public static Game With(string scene, Action setup)
+        {
+            Game game = new Game("Example");
+            setup();
+            game.Start(scene);
+            return game;
+        }
+
         /// <summary>Starts the game again on the same folder, as a second run would.</summary>
         public void Start(string scene = null)
         {
@@ -27,6 +36,27 @@ namespace Tests
             UnityEngine.Random.generator = new System.Random(7);
             Engine.Start(Folder, scene);
             Engine.Frame();
+        }
+
+        /// <summary>A new player on the map: the first-run animation, the guide and the first bonus are past.</summary>
+        public static Game OnMap()
+        {
+            Game game = new Game("MainScene");
+            game.Run("wait 3", "press CloseGuide");
+            game.TakeBonus();
+            return game;
+        }
+
+        /// <summary>Takes whichever prop the daily bonus offers and waits for its tip to close; the prop's name, or null.</summary>
+        public string TakeBonus()
+        {
+            foreach (string prop in new[] { "FengDeZhuFu", "WuDiFangHu", "HuDun" })
+            {
+                if (Commands.FindButton(prop + "Reward") == null) continue;
+                Run("press " + prop + "Reward", "wait 1.5");
+                return prop;
+            }
+            return null;
         }
 
         public void Run(params string[] commands)
