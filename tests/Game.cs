@@ -23,9 +23,16 @@ namespace Tests
         public static Game With(string scene, Action setup)
         {
             Game game = new Game("Example");
-            setup();
-            game.Start(scene);
+            game.Start(scene, setup);
             return game;
+        }
+
+        /// <summary>Starts the game again after the setup writes prefs between the runs.</summary>
+        public void Start(string scene, Action setup)
+        {
+            Start("Example");
+            setup();
+            Start(scene);
         }
 
         /// <summary>Starts the game again on the same folder, as a second run would.</summary>

@@ -1,0 +1,254 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class PagesTests
+    {
+        const string Ui = "/SelectScene/UI Root/";
+
+        [Fact]
+        public void SoundAndMusicTogglesStoreTheSettingAndTheSourcesFollow()
+        {
+            using (Game game = Game.OnMap())
+            {
+                game.Run("press SettingBtn");
+                GameObject sound = Game.Find(Ui + "SettingGroup/SoundToggle");
+                game.Run("press SoundToggle", "press MusicToggle");
+                Assert.Equal(0, PlayerPrefs.GetInt("Sound"));
+                Assert.Equal(0, PlayerPrefs.GetInt("Music"));
+                Assert.True(sound.GetComponent<UIToggle>().startsActive);
+                Assert.False(Game.Find("/SelectScene/MainMusic").GetComponent<AudioSource>().enabled);
+                game.Run("press SettingClose", "press SettingBtn");
+                Assert.False(sound.GetComponent<UIPlaySound>().enabled);
+
+                game.Run("press MusicToggle");
+                Assert.Equal(1, PlayerPrefs.GetInt("Music"));
+                Assert.True(Game.Find("/SelectScene/MainMusic").GetComponent<AudioSource>().enabled);
+
+                game.Start("SenLin");
+                Assert.False(Game.Find("/MusicAndSound/RoleRun").GetComponent<AudioSource>().enabled);
+                Assert.True(Game.Find("/MusicAndSound/BackgroundMusic").GetComponent<AudioSource>().enabled);
+            }
+        }
+
+        [Fact]
+        public void TheAchievementForTheCurrentBandPaysOnceAndHidesPassedTitles()
+        {
+            Action levels = () => { PlayerPrefs.SetString("EnvironmentSystem", "YES"); PlayerPrefs.SetInt("MeiTanFaDianChangLevel", 3); PlayerPrefs.SetInt("ForestLevel", 1); };
+            using (Game game = Game.With("MainScene", levels))
+            {
+                game.Run("wait 0.5");
+                Assert.Equal(2200, PlayerPrefs.GetInt("GameGold"));
+                Assert.True(Game.Shown(Ui + "HuanBaoXiaoZiTip"));
+                game.Run("wait 2");
+                Assert.False(Game.Shown(Ui + "HuanBaoXiaoZiTip"));
+                Assert.True(PlayerPrefs.HasKey("HuanBaoXiaoZiTitle"));
+                game.Run("wait 1", "press CloseGuide");
+                game.TakeBonus();
+                game.Run("press AchievementBtn");
+                Assert.False(Game.Shown(Ui + "AchievementGroup/HuanBaoXiaoZi"));
+                Assert.True(Game.Shown(Ui + "AchievementGroup/HuanBaoZhiYuanZhe"));
+
+                game.Start("MainScene");
+                game.Run("wait 3");
+                Assert.Equal(2200, PlayerPrefs.GetInt("GameGold"));
+            }
+        }
+
+        [Fact]
+        public void DailyBonusFollowsTheGuideAndGivesOnePropADay()
+        {
+            using (Game game = new Game("MainScene"))
+            {
+                game.Run("wait 3");
+                Assert.True(Game.Shown("/SelectScene/DailyBonus/NewGuide"));
+                Assert.False(Game.Shown("/SelectScene/DailyBonus/DailyBonusPanel"));
+                game.Run("press CloseGuide");
+                Assert.True(Game.Shown("/SelectScene/DailyBonus/DailyBonusPanel"));
+                int total = PlayerPrefs.GetInt("Prop1") + PlayerPrefs.GetInt("Prop2") + PlayerPrefs.GetInt("Prop3");
+                game.Run("press FengDeZhuFuReward", "press WuDiFangHuReward", "press HuDunReward");
+                Assert.Equal(total + 1, PlayerPrefs.GetInt("Prop1") + PlayerPrefs.GetInt("Prop2") + PlayerPrefs.GetInt("Prop3"));
+                Assert.True(Game.Shown("/SelectScene/DailyBonus/RewardTip"));
+                game.Run("wait 1.5");
+                Assert.False(Game.Shown("/SelectScene/DailyBonus/DailyBonusPanel"));
+                Assert.False(Game.Shown(Ui + "PreventCollisions"));
+                Assert.True(Game.Shown("/SelectScene/DailyBonus/CoalHint"));
+
+                // The same day again: no guide, no bonus, no hint.
+                game.Start("MainScene");
+                game.Run("wait 1");
+                Assert.False(Game.Shown("/SelectScene/DailyBonus/NewGuide"));
+                Assert.False(Game.Shown("/SelectScene/DailyBonus/DailyBonusPanel"));
+
+                // A new day: one prop is offered again.
+                game.Start("MainScene", () => PlayerPrefs.SetInt("BackDataDay", DateTime.UtcNow.Day == 1 ? 2 : 1));
+                game.Run("wait 1");
+                Assert.True(Game.Shown("/SelectScene/DailyBonus/DailyBonusPanel"));
+                game.TakeBonus();
+                Assert.False(Game.Shown("/SelectScene/DailyBonus/CoalHint"));
+            }
+        }
+
+        [Fact]
+        public void SwipingSwapsTheRolesAndRoleTwoIsBoughtChosenAndSpawned()
+        {
+            using (Game game = Game.With("MainScene", () => { PlayerPrefs.SetString("PrimaryGold", "YES"); PlayerPrefs.SetInt("GameGold", 12000); }))
+            {
+                game.Run("wait 3", "press CloseGuide");
+                game.TakeBonus();
+                game.Run("press RoleBtn");
+                Assert.True(Game.Shown(Ui + "RoleSelectPage/FreeBtn/InUse"));
+                game.Run("drag 900 100 300 100", "wait 1.2");
+                Assert.Equal(new Vector3(46.1f, 24.6f, -16.8f), Game.Find(Ui + "RoleSelectPage/RoleTwo").transform.localPosition);
+                Assert.False(Game.Shown(Ui + "RoleSelectPage/FreeBtn"));
+                game.Run("press PayBtn");
+                Assert.Equal(2000, PlayerPrefs.GetInt("GameGold"));
+                Assert.True(Game.Shown(Ui + "RoleSelectPage/BuySuccess"));
+                game.Run("press UseBtn");
+                Assert.Equal(1, PlayerPrefs.GetInt("RoleId"));
+                Assert.True(Game.Shown(Ui + "RoleSelectPage/UseBtn/InUse"));
+                game.Run("drag 300 100 900 100", "wait 1.2");
+                Assert.True(Game.Shown(Ui + "RoleSelectPage/FreeBtn/Use"));
+
+                game.Start("MeiTanFaDianZhan");
+                Assert.Equal("RoleTwo(Clone)", GameController.my.currrentRole.name);
+            }
+        }
+
+        [Fact]
+        public void BuyingRoleTwoWithTooLittleGoldShowsTheTip()
+        {
+            using (Game game = Game.OnMap())
+            {
+                game.Run("press RoleBtn", "drag 900 100 300 100", "wait 1.2", "press PayBtn");
+                Assert.True(Game.Shown(Ui + "RoleSelectPage/RoleGoldNotEnough"));
+                Assert.False(PlayerPrefs.HasKey("PayMoney"));
+                Assert.Equal(2000, PlayerPrefs.GetInt("GameGold"));
+            }
+        }
+
+        [Fact]
+        public void AFinishedAdPaysAndStartsACooldownKeptAcrossRuns()
+        {
+            using (Game game = Game.OnMap())
+            {
+                game.Run("press AdsBtn", "press GuanKanGuangGao", "wait 0.1");
+                Assert.Equal(4000, PlayerPrefs.GetInt("GameGold"));
+                Assert.Equal("2300", Game.Text(Ui + "GoldText"));
+                Assert.False(Game.Shown(Ui + "UnityAdsGroup/GuanKanGuangGao"));
+                Assert.Equal("14分59秒", Game.Text(Ui + "UnityAdsGroup/CountDown"));
+                game.Run("wait 2.1");
+                Assert.Equal("14分57秒", Game.Text(Ui + "UnityAdsGroup/CountDown"));
+                Assert.Equal("4000", Game.Text(Ui + "GoldText"));
+                game.Run("press GuanKanGuangGao");
+                Assert.Equal(4000, PlayerPrefs.GetInt("GameGold"));
+                game.Run("quit");
+
+                game.Start("MainScene");
+                game.Run("press AdsBtn");
+                Assert.False(Game.Shown(Ui + "UnityAdsGroup/GuanKanGuangGao"));
+                Assert.InRange(PlayerPrefs.GetInt("CountDownTime"), 895, 897);
+            }
+        }
+
+        [Fact]
+        public void TheCooldownIsRestoredLessTheTimeAway()
+        {
+            DateTime away = DateTime.UtcNow.AddSeconds(-300);
+            using (Game game = Game.With("MainScene", () =>
+            {
+                PlayerPrefs.SetString("EnvironmentSystem", "YES");
+                PlayerPrefs.SetInt("CountDownTime", 600);
+                PlayerPrefs.SetString("systemBackTimeStr", away.Hour + ":" + away.Minute + ":" + away.Second);
+            }))
+            {
+                game.Run("wait 3");
+                Assert.InRange(PlayerPrefs.GetInt("CountDownTime"), 296, 301);
+            }
+        }
+
+        [Fact]
+        public void FirstRunClearsTheSkyThenLaterRunsSetItFromThePollution()
+        {
+            using (Game game = new Game("MainScene"))
+            {
+                Assert.False(Game.Shown("/SelectScene/UI Root"));
+                Assert.Equal(170f / 255f, Game.Find("/Environment/Sky").renderer.material.color.r, 3);
+                game.Run("wait 3");
+                Assert.Equal(0.22f, Game.Find("/Environment/Clouds").GetComponent<CS_Cloud>().Fading, 2);
+                Assert.True(Game.Shown("/SelectScene/UI Root"));
+                Assert.Equal(1f, Game.Find("/SelectScene/UI Root").GetComponent<UIPanel>().alpha, 2);
+
+                PlayerPrefs.SetInt("MeiTanFaDianChangLevel", 3);
+                PlayerPrefs.SetInt("ForestLevel", 3);
+                game.Start("MainScene");
+                Assert.True(Game.Shown("/SelectScene/UI Root"));
+                float percent = (237.5f - 81.25f) / 268.75f;
+                Assert.Equal(((1 - percent) * 130 + 40) / 255f, Game.Find("/Environment/Sky").renderer.material.color.r, 3);
+                Assert.Equal(percent * 0.22f, Game.Find("/Environment/Clouds").GetComponent<CS_Cloud>().Fading, 3);
+            }
+        }
+
+        [Fact]
+        public void CreditsScrollAfterASecondAndStopAtTheEnd()
+        {
+            using (Game game = Game.OnMap())
+            {
+                game.Run("press AboutBtn", "wait 0.5");
+                Transform credits = Game.Find(Ui + "AboutUs/Panel/Credits").transform;
+                Assert.Equal(-409f, credits.localPosition.y);
+                game.Run("wait 1");
+                Assert.True(credits.localPosition.y > -409f);
+                game.Run("wait 40");
+                Assert.Equal(481.56f, credits.localPosition.y);
+            }
+        }
+
+        [Fact]
+        public void ShareSavesTheScreenshotAsAJpegAndPrintsTheResult()
+        {
+            using (Game game = Game.OnMap())
+            {
+                string output = game.Output("press ShareBtn");
+                byte[] jpeg = File.ReadAllBytes(Path.Combine(game.Folder, "01.jpg"));
+                Assert.Equal(new byte[] { 0xFF, 0xD8 }, new[] { jpeg[0], jpeg[1] });
+                Assert.Contains("share result :", output);
+                Assert.Contains("01.jpg", output);
+            }
+        }
+
+        [Fact]
+        public void AnalyticsCallsReachTheEventsFile()
+        {
+            using (Game game = new Game())
+            {
+                game.Run("press CloseStory", "wait 3.5", "press CloseGuide");
+                game.TakeBonus();
+                game.Run("press ShopBtn", "press ShopBtn", "press BuyFengDeZhuFu", "pause", "press ShopClose", "tap 380 360", "wait 1.2", "press EnterBtn", "quit");
+                string events = File.ReadAllText(Path.Combine(game.Folder, "umeng_events.txt"));
+                foreach (string call in new[] { "resume\t", "start\tYOUR_UMENG_APP_KEY", "startLevel\tMainScene", "buy\tbuywindblessing\t1\t100", "pause", "event\topencoal", "kill\t" })
+                    Assert.Contains(call, events);
+
+                game.Start("Example");
+                string output = game.Output("tap 400 570", "wait 2", "tap 400 370");
+                Assert.Contains("Umeng: startLevel your level name", output);
+                Assert.Contains("Umeng: finishLevel your level name 2.0", output);
+            }
+        }
+
+        [Fact]
+        public void SmoothFollowerResetsOntoTheTargetAndSettlesOnIt()
+        {
+            SmoothFollowerObj follower = new SmoothFollowerObj(0.1f);
+            Assert.Equal(new Vector3(3, 0, 0), follower.Update(new Vector3(3, 0, 0), 0.02f, true));
+            Assert.Equal(Vector3.zero, follower.GetVelocity());
+            Vector3 position = Vector3.zero;
+            for (int i = 0; i < 300; i++) position = follower.Update(new Vector3(5, 0, 0), 0.02f, false);
+            Assert.Equal(5f, position.x, 2);
+            Assert.Equal(position, follower.GetPosition());
+        }
+    }
+}
