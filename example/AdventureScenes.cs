@@ -188,9 +188,9 @@ namespace Host
                 GameObject boundary = Obj("BoundaryStrip");
                 boundary.tag = "BrickLand";
                 boundary.Box(80, 1, StripWidth, -0.5f);
-                GameObject finish = Obj("Success", boundary, 0, 1, 0);
+                GameObject finish = Obj("Success", boundary);
                 finish.tag = "Success";
-                finish.Box(80, 2, 1);
+                finish.Box(80, 1.2f, StripWidth);
                 finish.Add<BlockScript>();
                 game.laneObj = Engine.Prefab(boundary);
             }

@@ -68,9 +68,16 @@ namespace Host
                 Console.WriteLine("no active button " + name);
                 return;
             }
-            foreach (Action click in button.GetComponent<UIButton>().onClick.ToArray()) click();
-            UIEventListener listener = button.GetComponent<UIEventListener>();
-            if (listener != null && listener.onClick != null) listener.onClick(button);
+            try
+            {
+                foreach (Action click in button.GetComponent<UIButton>().onClick.ToArray()) click();
+                UIEventListener listener = button.GetComponent<UIEventListener>();
+                if (listener != null && listener.onClick != null) listener.onClick(button);
+            }
+            catch (Exception e)
+            {
+                Engine.Error(e);
+            }
         }
 
         public static GameObject FindButton(string name)

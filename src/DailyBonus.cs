@@ -144,19 +144,19 @@ public class DailyBonus : MonoBehaviour {
 
     public void FengDeZhuFuGetReward()
     {
-        // Ids are FengDeZhuFu 1, WuDiFangHu 2, HuDun 3, saved under "Prop" + id.
+        // Ids are FengDeZhuFu 1, HuDun 2, WuDiFangHu 3, saved under "Prop" + id.
         GetReward(1);
     }
 
 
     public void HuDunGetReward()
     {
-        GetReward(3);
+        GetReward(2);
     }
 
     public void WuDiFangHuGetReward()
     {
-        GetReward(2);
+        GetReward(3);
     }
 
     public void GetReward(int propId)

@@ -569,12 +569,12 @@ public class GameController : MonoBehaviour
 
     public void DontUsePropTipWuDiFangHu()
     {
-        DontUsePropTip(propMaskBtn[1].transform);
+        DontUsePropTip(propMaskBtn[2].transform);
     }
 
     public void DontUsePropTipHuDun()
     {
-        DontUsePropTip(propMaskBtn[2].transform);
+        DontUsePropTip(propMaskBtn[1].transform);
     }
 
     void DontUsePropTip(Transform whichOne)
@@ -1396,13 +1396,13 @@ public class GameController : MonoBehaviour
         switch ((PropKind)propId)
         {
             case PropKind.风的祝福:
-                currentProp = new PropDataFengDeZhuFu();
+                currentProp = FindObjectOfType<PropDataFengDeZhuFu>();
                 break;
             case PropKind.护盾:
-                currentProp = new PropDataHuDun();
+                currentProp = FindObjectOfType<PropDataHuDun>();
                 break;
             case PropKind.无敌防护:
-                currentProp = new PropDataWuDiFangHu();
+                currentProp = FindObjectOfType<PropDataWuDiFangHu>();
                 break;
         }
 

@@ -36,7 +36,7 @@ public class SceneSwitch : MonoBehaviour {
     public void EnterAdventureSceneCoal()
     {
         Time.timeScale = 1;
-        Application.LoadLevel("MeiTanJiaGongChang");
+        Application.LoadLevel("MeiTanFaDianZhan");
     }
     public void EnterAdventureSceneForest()
     {

@@ -27,22 +27,28 @@ namespace Tests
             return game;
         }
 
-        /// <summary>Starts the game again after the setup writes prefs between the runs.</summary>
-        public void Start(string scene, Action setup)
+        /// <summary>
+        /// Starts the game again on the same folder, as a second run would: the setup writes prefs
+        /// between the runs, the arrangement changes the built scene before its first frame.
+        /// </summary>
+        public void Start(string scene = null, Action setup = null, Action arrange = null)
         {
-            Start("Example");
-            setup();
-            Start(scene);
+            if (setup != null)
+            {
+                Launch("Example");
+                setup();
+            }
+            Launch(scene);
+            if (arrange != null) arrange();
+            Engine.Frame();
         }
 
-        /// <summary>Starts the game again on the same folder, as a second run would.</summary>
-        public void Start(string scene = null)
+        void Launch(string scene)
         {
             Program.AddScenes();
             StaticPropertyScript.isUseFengDeZhuFu = StaticPropertyScript.isUseHuDun = StaticPropertyScript.isUseWuDiFangHu = false;
             UnityEngine.Random.generator = new System.Random(7);
             Engine.Start(Folder, scene);
-            Engine.Frame();
         }
 
         /// <summary>A new player on the map: the first-run animation, the guide and the first bonus are past.</summary>

@@ -93,6 +93,28 @@ namespace Tests
         }
 
         [Fact]
+        public void EachDailyRewardAddsToItsOwnProp()
+        {
+            using (Game game = new Game("MainScene"))
+            {
+                game.Run("wait 3");
+                string[] rewards = { "FengDeZhuFuReward", "WuDiFangHuReward", "HuDunReward" };
+                string[] keys = { "Prop1", "Prop3", "Prop2" };
+                for (int child = 0; child < 3; child++)
+                {
+                    int seed = 0;
+                    while (new System.Random(seed).Next(0, 3) != child) seed++;
+                    Action offer = () => UnityEngine.Random.generator = new System.Random(seed);
+                    if (child > 0) game.Start("MainScene", () => PlayerPrefs.SetInt("BackDataDay", DateTime.UtcNow.Day == 1 ? 2 : 1), offer);
+                    else offer();
+                    int before = PlayerPrefs.GetInt(keys[child]);
+                    game.Run(child == 0 ? "press CloseGuide" : "wait 0.1", "press " + rewards[child]);
+                    Assert.Equal(before + 1, PlayerPrefs.GetInt(keys[child]));
+                }
+            }
+        }
+
+        [Fact]
         public void SwipingSwapsTheRolesAndRoleTwoIsBoughtChosenAndSpawned()
         {
             using (Game game = Game.With("MainScene", () => { PlayerPrefs.SetString("PrimaryGold", "YES"); PlayerPrefs.SetInt("GameGold", 12000); }))

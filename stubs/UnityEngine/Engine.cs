@@ -239,7 +239,8 @@ namespace UnityEngine
             return found;
         }
 
-        internal static void Error(object message)
+        /// <summary>Logs an error as Unity's console would, and counts it.</summary>
+        public static void Error(object message)
         {
             Errors++;
             Console.WriteLine("Error: " + message);
