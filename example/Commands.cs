@@ -25,15 +25,12 @@ namespace Host
                     Engine.Frame();
                     break;
                 case "tap":
-                    Engine.Mouse(F(w[1]), F(w[2]), true);
-                    Engine.Frame();
-                    Engine.Mouse(F(w[1]), F(w[2]), false);
-                    Engine.Frame();
-                    break;
                 case "drag":
+                    // A tap releases where it pressed, a drag at its second point, one frame later.
+                    int release = w[0] == "tap" ? 1 : 3;
                     Engine.Mouse(F(w[1]), F(w[2]), true);
                     Engine.Frame();
-                    Engine.Mouse(F(w[3]), F(w[4]), false);
+                    Engine.Mouse(F(w[release]), F(w[release + 1]), false);
                     Engine.Frame();
                     break;
                 case "key":

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60;
+        internal float fieldOfView = 60;
 
         /// <summary>The enabled camera tagged MainCamera.</summary>
         public static Camera main
