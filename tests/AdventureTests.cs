@@ -165,30 +165,35 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(180, "3级", 200, 3)]
-        [InlineData(100, "2级", 100, 2)]
-        [InlineData(40, "1级", 50, 1)]
+        [InlineData(110, "3级", 200, 3)]
+        [InlineData(109, "2级", 100, 2)]
+        [InlineData(50, "2级", 100, 2)]
+        [InlineData(49, "1级", 50, 1)]
         public void FinishingTheCoalPlantScoresTimeAndFragmentsIntoTiers(int time, string tier, int gold, int level)
         {
             using (Game game = Level("MeiTanFaDianZhan", () => PlayerPrefs.SetInt("GameGold", 1000)))
             {
                 Begin(game);
-                GameController.my.timeRemaining = time;
                 GameObject fragment = Lane("FragmentStrip").transform.GetChild(0).GetComponent<RandomShow>().fragmentObj;
                 Spawn(fragment, new Vector3(0, 1, 9));
                 Spawn(fragment, new Vector3(0, 1, 7));
-                Spawn(GameController.my.laneObj, new Vector3(0, 0, 1));
-                TapAt(game, new Vector3(0, 0, 1));
+                TapAt(game, new Vector3(0, 0, 3));
                 game.Run("wait 1");
                 Assert.Equal("2", Game.Text("/UI Root/ScrollFragments"));
+
+                // Just after a tick of the clock, so that none falls between the time set and the finish.
+                string shown = Game.Text("/UI Root/TimeRemaining");
+                while (Game.Text("/UI Root/TimeRemaining") == shown) game.Run("wait 0.02");
+                GameController.my.timeRemaining = time;
+                Spawn(GameController.my.laneObj, Role.position);
+                game.Run("wait 0.1");
                 Assert.True(Game.Shown("/UI Root/SuccessPage"));
+                Assert.Equal((time + 10).ToString(), Game.Text("/UI Root/SuccessPage/Score"));
                 Assert.Equal(tier, Game.Text("/UI Root/SuccessPage/Technology"));
                 Assert.Equal(gold.ToString(), Game.Text("/UI Root/SuccessPage/Gold"));
-                int score = int.Parse(Game.Text("/UI Root/SuccessPage/Score"));
-                Assert.Equal(GameController.my.timeRemaining + 10, score);
                 Assert.Equal(1000 + gold, PlayerPrefs.GetInt("GameGold"));
                 Assert.Equal(level, PlayerPrefs.GetInt("MeiTanFaDianChangLevel"));
-                Assert.Equal(score, PlayerPrefs.GetInt("MaxGameScore"));
+                Assert.Equal(time + 10, PlayerPrefs.GetInt("MaxGameScore"));
                 Assert.True(PlayerPrefs.HasKey("SenLinUnlocked"));
                 Assert.Equal(0f, Time.timeScale);
             }
@@ -200,12 +205,14 @@ namespace Tests
             using (Game game = Level("SenLin"))
             {
                 GameObject road = Spawn(Lane("CarRoad"), new Vector3(0, 0, -200));
+                GameObject woodRoad = Spawn(Lane("WoodRoad"), new Vector3(0, 0, -250));
                 game.Run("wait 0.1");
                 LaneScript lane = road.GetComponent<LaneScript>();
                 GameObject first = road.transform.Find("Car(Clone)").gameObject;
+                GameObject wood = woodRoad.transform.Find("Wood(Clone)").gameObject;
                 Assert.Equal(new Vector2(7, 10).x, lane.moveTimeGap.x);
                 game.Run("wait 12");
-                Assert.True(first == null);
+                Assert.True(first == null && wood == null);
                 GameController.my.curDistance = 2500;
                 game.Run("wait 10");
                 Assert.Equal(5f, lane.moveTimeGap.x);
@@ -214,17 +221,25 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(300, null, 0, 0)]
-        [InlineData(450, "1级", 70, 1)]
-        [InlineData(850, "2级", 140, 2)]
-        [InlineData(1600, "3级", 260, 3)]
+        [InlineData(399, null, 0, 0)]
+        [InlineData(400, "1级", 70, 1)]
+        [InlineData(800, "2级", 140, 2)]
+        [InlineData(1500, "3级", 260, 3)]
         public void AForestRunEndingPast400MetresPaysItsTier(int metres, string tier, int gold, int level)
         {
             using (Game game = Level("SenLin", () => { PlayerPrefs.SetString("FirstFailure", "YES"); PlayerPrefs.SetInt("GameGold", 1000); }))
             {
                 Begin(game);
-                Role.position = new Vector3(0, 1, 12 - metres);
-                TapAt(game, new Vector3(0, 0, 8));
+                // The role far along, on land, walking into a rock that holds it at that distance.
+                float z = 12 - metres;
+                Role.position = new Vector3(0, 1, z);
+                Game.Find("/CamParent").transform.position = new Vector3(0, 0, -metres);
+                Spawn(Lane("GrassStrip"), new Vector3(0, 0, z));
+                GameObject rock = new GameObject("Rock");
+                rock.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
+                rock.transform.position = new Vector3(0, 1, z - 3.1f);
+                TapAt(game, new Vector3(0, 0, z - 5));
+                game.Run("wait 0.1");
                 Assert.Equal(metres + "米", Game.Text("/UI Root/CurDistance"));
                 Assert.Equal(metres, PlayerPrefs.GetInt("MaxDistance"));
                 Spawn(Car, Role.position + new Vector3(0, 0, 1.2f));

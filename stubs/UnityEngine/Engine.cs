@@ -95,7 +95,8 @@ namespace UnityEngine
             RunCoroutines(false);
             foreach (MonoBehaviour b in Behaviours())
                 if (!b.destroyed && b.live) b.Call("OnGUI");
-            Physics.Step();
+            // As in Unity, physics stands still while time is frozen.
+            if (timeScale > 0) Physics.Step();
             RunCoroutines(true);
             for (int i = 0; i < destroys.Count; i++)
             {
