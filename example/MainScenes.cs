@@ -111,7 +111,7 @@ namespace Host
             barTween.duration = 0.3f;
             ui.tweenPosBtn = bar;
             Button("ShrinkBtn", menu, ui.BtnShrink);
-            GameObject shopBtn = Button("ShopBtn", bar, ui.EnterShopPage);
+            Button("ShopBtn", bar, ui.EnterShopPage);
             Button("SettingBtn", bar, ui.EnterSettingPage);
             Button("AchievementBtn", bar, ui.EnterAchievementPage);
             Button("AdsBtn", bar, ui.EnterAdsPage);
@@ -245,7 +245,7 @@ namespace Host
             bonus.getRewardSuccessTip = Hidden(Label("RewardTip", bonusRoot, "Got it").gameObject);
             bonus.newGuideObj = Hidden(Obj("NewGuide", bonusRoot));
             bonus.newGuideObj.Add<UISprite>();
-            TweenScale guideScale = bonus.newGuideObj.Tween<TweenScale>();
+            bonus.newGuideObj.Tween<TweenScale>();
             TweenAlpha guideAlpha = bonus.newGuideObj.Tween<TweenAlpha>();
             guideAlpha.from = 1;
             guideAlpha.to = 0;
