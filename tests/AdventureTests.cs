@@ -95,8 +95,7 @@ namespace Tests
             using (Game game = Level("SenLin", null, false, "WaterStrip", "GrassStrip", "SoilStrip"))
             {
                 Begin(game);
-                Transform water = null;
-                foreach (Transform strip in Game.Find("/Lanes").transform) if (water == null && strip.name == "WaterStrip(Clone)") water = strip;
+                Transform water = Game.Find("/Lanes").transform.Find("WaterStrip(Clone)");
                 TapAt(game, water.position);
                 Assert.False(PlayerController.my.isCanMove);
                 TapAt(game, Role.position);
@@ -284,8 +283,7 @@ namespace Tests
             using (Game game = Level("MeiTanFaDianZhan", () => PlayerPrefs.SetString("FirstFailure", "YES"), false, "WaterStrip", "SoilStrip", "BrickStrip"))
             {
                 Begin(game);
-                Transform water = null;
-                foreach (Transform strip in Game.Find("/Lanes").transform) if (water == null && strip.name == "WaterStrip(Clone)") water = strip;
+                Transform water = Game.Find("/Lanes").transform.Find("WaterStrip(Clone)");
                 Role.position = water.position + Vector3.up;
                 game.Run("wait 1");
                 Assert.True(Role.localPosition.y < 0);

@@ -149,7 +149,7 @@ namespace UnityEngine
         static List<MonoBehaviour> Behaviours()
         {
             List<MonoBehaviour> list = new List<MonoBehaviour>();
-            foreach (Component c in SceneComponents()) if (c is MonoBehaviour) list.Add((MonoBehaviour)c);
+            foreach (GameObject root in roots.ToArray()) list.AddRange(BehavioursBelow(root.transform));
             return list;
         }
 
@@ -256,16 +256,8 @@ namespace UnityEngine
             GameObject root = Copy(original, null, map, copies);
             root.name = original.name + "(Clone)";
             foreach (Component c in copies) Remap(c, map);
-            if (!building && root.activeInHierarchy)
-            {
-                foreach (MonoBehaviour b in BehavioursBelow(root.transform))
-                {
-                    if (!b.gameObject.activeInHierarchy) continue;
-                    b.awoken = true;
-                    b.Call("Awake");
-                    Enable(b);
-                }
-            }
+            // Brought into the scene as if activated: Awake and OnEnable run at once outside a build.
+            ActiveChanged(root, false);
             return root;
         }
 
@@ -342,7 +334,7 @@ namespace UnityEngine
             if (go != null)
             {
                 List<Component> below = new List<Component>();
-                CollectAll(go.transform, below);
+                Collect(go.transform, below);
                 foreach (Component c in below) if (c is MonoBehaviour) Disable((MonoBehaviour)c);
                 foreach (Component c in below) if (c is MonoBehaviour && ((MonoBehaviour)c).awoken) ((MonoBehaviour)c).Call("OnDestroy");
                 foreach (Component c in below) { c.destroyed = true; c.owner.destroyed = true; }
@@ -359,12 +351,6 @@ namespace UnityEngine
             obj.destroyed = true;
             Component component = obj as Component;
             if (component != null) component.owner.components.Remove(component);
-        }
-
-        static void CollectAll(Transform t, List<Component> list)
-        {
-            list.AddRange(t.gameObject.components);
-            foreach (Transform c in t.children.ToArray()) CollectAll(c, list);
         }
 
         // ---- Coroutines
