@@ -33,12 +33,10 @@ namespace Host
             musicAndSound.coalSound = sounds.transform.Find("CoalSound").gameObject;
             musicAndSound.poisonCloudSound = sounds.transform.Find("PoisonCloudSound").gameObject;
             musicAndSound.carSound = sounds.transform.Find("CarSound").gameObject;
-            musicAndSound.roleRun = sounds.transform.Find("RoleRun").gameObject;
             EffectPrefabs effects = camObj.Add<EffectPrefabs>();
             effects.woodPrefabDisappearObj = Effect("WoodDisappear");
             effects.coalPrefabDisappearObj = Effect("CoalDisappear");
             effects.EffectParentObj = Obj("EffectParent");
-            effects.chuangSongMenEffectObj = Effect("ChuanSongMenEffect");
             camObj.Add<ColorCorrectionCurves>();
             camObj.Add<RayCastControl>();
             Obj("EatPiecesTargetPoint", camParent, 0, 10, 10);
@@ -50,7 +48,6 @@ namespace Host
             game.timeRemaining = 180;
             game.camTran = camObj.transform;
             game.roleRunAudio = sounds.transform.Find("RoleRun").GetComponent<AudioSource>();
-            game.roleRun = game.roleRunAudio;
             game.roles = new Role[] { RolePrefab("RoleOne", 0), RolePrefab("RoleTwo", 1) };
             game.roleParent = Obj("RoleParent");
             game.landParcleParentTrans = Obj("Lanes").transform;
@@ -84,7 +81,6 @@ namespace Host
             go.Add<Rigidbody>();
             Role role = id == 0 ? go.Add<PlayerDataRoleOne>() : go.Add<Role>();
             role.roleId = id;
-            role.roleName = name;
             role.roleInitPos = new Vector3(0, 1, 12);
             role.roleInitScale = Vector3.one;
             go.Add<PlayerController>().moveSpeed = 12;
@@ -143,7 +139,7 @@ namespace Host
             lane.laneStart = Obj("LaneStart", go, -40, 1, 0);
             lane.laneEnd = Obj("LaneEnd", go, 40, 1, 0);
             lane.parentObj = go;
-            lane.movingObjs = new[] { obstacle, obstacle };
+            lane.movingObjs = new[] { obstacle };
             lane.moveSpeed = new Vector2(5, 7);
             lane.moveTimeGap = new Vector2(7, 10);
             GameObject exit = Obj("Exit", go, 42, 1, 0);

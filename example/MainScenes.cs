@@ -103,7 +103,6 @@ namespace Host
 
             // The menu: its buttons slide out of the bar.
             GameObject menu = Obj("MainMenu", root);
-            ui.mainMenuObj = menu;
             GameObject bar = Obj("ButtonBar", menu);
             TweenPosition barTween = bar.Tween<TweenPosition>();
             barTween.from = new Vector3(0, -300, 0);
@@ -139,7 +138,6 @@ namespace Host
                 Prop prop = item.Add<Prop>();
                 prop.propId = i + 1;
                 prop.propPrice = prices[i];
-                prop.propName = propNames[i];
                 propShop.props[i] = prop;
                 propShop.numText[i] = Label("Num", item, "0");
                 TweenScale pulse = propShop.numText[i].gameObject.Tween<TweenScale>();
@@ -211,7 +209,6 @@ namespace Host
             roles.setSuccessTip = Tip("SetSuccess", rolePage, "Chosen");
             roles.gameGoldNumText = Label("RoleGoldText", rolePage, "0");
             roles.goldIcon = Obj("RoleGoldIcon", rolePage).Tween<TweenScale>();
-            ui.roleSelectGoldIcon = roles.goldIcon;
             Wire(roleBtn, () => rolePage.SetActive(true), ui.EnterRoleSelectPage);
             Button("RoleClose", rolePage, () => rolePage.SetActive(false), ui.ClosePreventCollisionsObj);
 
@@ -277,7 +274,6 @@ namespace Host
                 site.Box(60, 60, 60);
                 site.Tween<TweenPosition>();
                 Level level = AddLevel(site, i);
-                level.levelName = siteNames[i];
                 level.UITipObj = playable ? ui.UITipUnlockScene : ui.UITipComingSoon;
                 level.PreventCollisionsObj = prevent;
                 level.levelShows = new GameObject[3];

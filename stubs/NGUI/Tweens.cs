@@ -11,11 +11,6 @@ public abstract class UITweener : MonoBehaviour
     float factor;
     float amountPerDelta = 1;
 
-    public AnimationOrTween.Direction direction
-    {
-        get { return amountPerDelta < 0 ? AnimationOrTween.Direction.Reverse : AnimationOrTween.Direction.Forward; }
-    }
-
     float Speed { get { return duration > 0 ? 1f / duration : 1000f; } }
 
     void Update()

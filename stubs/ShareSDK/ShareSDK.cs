@@ -1,4 +1,4 @@
-// Plain stand-in for the ShareSDK share service (cn.sharesdk.unity3d): it records its settings and answers a share at once; nothing is sent.
+// Plain stand-in for the ShareSDK share service (cn.sharesdk.unity3d): it records the platforms configured and answers a share at once; nothing is sent.
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -15,11 +15,10 @@ namespace cn.sharesdk.unity3d
 
     public static class ShareSDK
     {
-        static string appKey, callbackObject;
         static readonly Dictionary<PlatformType, Hashtable> platforms = new Dictionary<PlatformType, Hashtable>();
 
-        public static void setCallbackObjectName(string name) { callbackObject = name; }
-        public static void open(string key) { appKey = key; }
+        public static void setCallbackObjectName(string name) { }
+        public static void open(string key) { }
         public static void setPlatformConfig(PlatformType type, Hashtable config) { platforms[type] = config; }
 
         /// <summary>Success with the content when its image file exists and a platform is configured, else Fail.</summary>

@@ -8,7 +8,6 @@ namespace Umeng
     public class Analytics
     {
         static bool logEnabled;
-        static DateTime sessionStart;
 
         public static string AppKey { get; private set; }
         public static string ChannelId { get; private set; }
@@ -25,7 +24,6 @@ namespace Umeng
         {
             AppKey = appKey;
             ChannelId = channelId;
-            sessionStart = DateTime.UtcNow;
             Record("start", appKey, channelId);
         }
 
@@ -33,7 +31,7 @@ namespace Umeng
 
         public static void onResume(string appKey, string channelId) { Record("resume", appKey, channelId); }
         public static void onPause() { Record("pause"); }
-        public static void onKillProcess() { Record("kill", (DateTime.UtcNow - sessionStart).TotalSeconds.ToString("0")); }
+        public static void onKillProcess() { Record("kill"); }
         public static void Event(string eventId) { Record("event", eventId); }
     }
 
