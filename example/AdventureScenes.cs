@@ -18,10 +18,7 @@ namespace Host
             GameObject sounds = Obj("MusicAndSound");
             foreach (string name in new[] { "CountdownTen", "RoleRun", "RoleFalldown", "EatPieces", "WoodSound", "CoalSound", "PoisonCloudSound", "CarSound" })
                 Sound(name, sounds).gameObject.Add<SoundControl>().soundType = SourceType.音效;
-            AudioSource music = Sound("BackgroundMusic", sounds);
-            music.gameObject.tag = "BackgrounMusic";
-            music.gameObject.Add<SoundControl>().soundType = SourceType.背景音乐;
-            music.Play();
+            Music("BackgroundMusic", sounds);
 
             GameObject camParent = Obj("CamParent");
             GameObject camObj = Obj("Main Camera", camParent, 0, 14, 22);
@@ -102,11 +99,20 @@ namespace Host
             return Engine.Prefab(go);
         }
 
+        /// <summary>A river: deep WaterArea at the sides, a walkable WaterLand piece 10 wide across it in the middle.</summary>
         static GameObject Water()
         {
-            GameObject go = Strip("WaterStrip", "WaterArea");
-            go.GetComponent<BoxCollider>().isTrigger = true;
-            return go;
+            GameObject go = Obj("WaterStrip");
+            foreach (float x in new[] { -22.5f, 22.5f })
+            {
+                GameObject deep = Obj("Deep", go, x, 0, 0);
+                deep.tag = "WaterArea";
+                deep.Box(35, 1, StripWidth, -0.5f).isTrigger = true;
+            }
+            GameObject ford = Obj("Ford", go);
+            ford.tag = "WaterLand";
+            ford.Box(10, 1, StripWidth, -0.5f);
+            return Engine.Prefab(go);
         }
 
         /// <summary>A moving obstacle: BlockScript, DynamicObstacleMoving, the tweens it is given, tinted children and a whistle.</summary>
@@ -233,7 +239,11 @@ namespace Host
             game.beginAdventurePage = begin;
 
             game.countDownObjs = Obj("CountDown", root);
-            foreach (string n in new[] { "3", "2", "1" }) Hidden(Label(n, game.countDownObjs, n).gameObject);
+            foreach (string n in new[] { "3", "2", "1" })
+            {
+                // Each number fades out over the second after the game turns it on.
+                Hidden(Label(n, game.countDownObjs, n).gameObject).Add<TweenAlpha>().to = 0;
+            }
 
             if (coal)
             {
@@ -324,23 +334,31 @@ namespace Host
             PropDataFengDeZhuFu wind = buttons[0].Add<PropDataFengDeZhuFu>();
             wind.propId = 1;
             wind.countDownTip = CountDown(buttons[0]);
-            wind.FengDeZhuFuMaskObj = Hidden(Obj("FengDeZhuFu", buttons[0]));
+            wind.FengDeZhuFuMaskObj = Mask("FengDeZhuFu", buttons[0]);
             wind.effect = Effect("FengDeZhuFuEffect");
-            wind.litterSphereObj = Hidden(Obj("LitterSphere", buttons[0]));
+            wind.litterSphereObj = Mask("LitterSphere", buttons[0]);
 
             PropDataHuDun shield = buttons[1].Add<PropDataHuDun>();
             shield.propId = 2;
-            shield.HuDunMaskObj = Hidden(Obj("HuDun", buttons[1]));
-            shield.WuDiFangHuMaskObj = Hidden(Obj("WuDiFangHu", buttons[1]));
+            shield.HuDunMaskObj = Mask("HuDun", buttons[1]);
+            shield.WuDiFangHuMaskObj = Mask("WuDiFangHu", buttons[1]);
             shield.effect = Effect("HuDunEffect");
 
             PropDataWuDiFangHu invincible = buttons[2].Add<PropDataWuDiFangHu>();
             invincible.propId = 3;
             invincible.countDownTip = CountDown(buttons[2]);
-            invincible.WuDiFangHuMaskObj = Hidden(Obj("WuDiFangHu", buttons[2]));
-            invincible.HuDunMaskObj = Hidden(Obj("HuDun", buttons[2]));
+            invincible.WuDiFangHuMaskObj = Mask("WuDiFangHu", buttons[2]);
+            invincible.HuDunMaskObj = Mask("HuDun", buttons[2]);
             invincible.effect = Effect("WuDiFangHuEffect");
-            invincible.litterSphereObj = Hidden(Obj("LitterSphere", buttons[2]));
+            invincible.litterSphereObj = Mask("LitterSphere", buttons[2]);
+        }
+
+        /// <summary>A sprite over a prop button that its prop turns on while it runs.</summary>
+        static GameObject Mask(string name, GameObject button)
+        {
+            GameObject go = Hidden(Obj(name, button));
+            go.Add<UISprite>();
+            return go;
         }
 
         /// <summary>A count-down label under a radial sprite.</summary>

@@ -32,9 +32,10 @@ namespace Host
             return label;
         }
 
+        /// <summary>Placed beside its earlier siblings, so that a button covers another only where a builder stacks them.</summary>
         public static GameObject Button(string name, GameObject parent, params Action[] onClick)
         {
-            GameObject go = Obj(name, parent);
+            GameObject go = Obj(name, parent, 100 * parent.transform.childCount);
             go.Add<UISprite>();
             go.Add<UIButton>().onClick.AddRange(onClick);
             return go;
@@ -88,6 +89,17 @@ namespace Host
         public static AudioSource Sound(string name, GameObject parent)
         {
             return Obj(name, parent).Add<AudioSource>();
+        }
+
+        /// <summary>A scene's background music: tagged for SoundControl, playing, and set to play again when enabled.</summary>
+        public static AudioSource Music(string name, GameObject parent)
+        {
+            AudioSource music = Sound(name, parent);
+            music.gameObject.tag = "BackgrounMusic";
+            music.gameObject.Add<SoundControl>().soundType = SourceType.背景音乐;
+            music.playOnAwake = true;
+            music.Play();
+            return music;
         }
 
         /// <summary>A prefab with a renderer and a particle system, as the effects are.</summary>

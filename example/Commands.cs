@@ -85,10 +85,25 @@ namespace Host
             {
                 Transform t = todo.Pop();
                 if (!t.gameObject.activeInHierarchy) continue;
-                if (t.name == name && t.GetComponent<UIButton>() != null) return t.gameObject;
+                if (t.name == name && t.GetComponent<UIButton>() != null && !Covered(t)) return t.gameObject;
                 foreach (Transform child in t) todo.Push(child);
             }
             return null;
+        }
+
+        /// <summary>An active later sibling button at the same place is on top and takes the click, as NGUI's depth gives it.</summary>
+        static bool Covered(Transform button)
+        {
+            Transform parent = button.parent;
+            for (int i = parent.childCount - 1; i >= 0 && parent.GetChild(i) != button; i--)
+            {
+                Transform later = parent.GetChild(i);
+                if (later.gameObject.activeSelf && later.GetComponent<UIButton>() != null && later.localPosition == button.localPosition)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         static bool IsUi(Transform t)
@@ -106,7 +121,9 @@ namespace Host
             foreach (Transform child in t) lines.AddRange(Show(child, depth + 1));
             if (lines.Count == 0 && !IsUi(t)) return lines;
             UILabel label = t.GetComponent<UILabel>();
-            lines.Insert(0, new string(' ', depth * 2) + t.name + (t.GetComponent<UIButton>() != null ? " [button]" : "") + (label != null ? ": " + label.text : ""));
+            UISprite sprite = t.GetComponent<UISprite>();
+            string fill = sprite != null && sprite.fillAmount < 1 ? " fill " + sprite.fillAmount.ToString("0.###", CultureInfo.InvariantCulture) : "";
+            lines.Insert(0, new string(' ', depth * 2) + t.name + (t.GetComponent<UIButton>() != null ? " [button]" : "") + fill + (label != null ? ": " + label.text : ""));
             return lines;
         }
     }

@@ -77,10 +77,7 @@ namespace Host
             RayCastControl rayCast = camObj.Add<RayCastControl>();
             camObj.Add<RayCastJudge>().cam = cam;
 
-            AudioSource music = Sound("MainMusic", select);
-            music.gameObject.tag = "BackgrounMusic";
-            music.gameObject.Add<SoundControl>().soundType = SourceType.背景音乐;
-            music.Play();
+            AudioSource music = Music("MainMusic", select);
             GameObject clickSound = Obj("ClickSound", select);
             clickSound.Add<AudioSource>();
             clickSound.Add<UIPlaySound>();
@@ -199,11 +196,11 @@ namespace Host
             roles.roleTwo = RoleModel("RoleTwo", rolePage, new Vector3(-0.05f, 0, 0), out roles.roleTwoAnim);
             roles.freeBtn = Button("FreeBtn", rolePage, roles.SetRoleOne, roles.SetSuccess, roles.BtnSetStateJudge);
             Label("Use", roles.freeBtn, "Use");
-            Label("InUse", roles.freeBtn, "In use");
-            roles.payMoneyBtn = Hidden(Button("PayBtn", rolePage, roles.BuyRole));
+            Hidden(Label("InUse", roles.freeBtn, "In use").gameObject);
+            roles.payMoneyBtn = Hidden(Button("PayBtn", rolePage, roles.BuyRole, ui.SetDynamicNumOneHundred, ui.UpdateGameGold));
             roles.useBtn = Hidden(Button("UseBtn", rolePage, roles.SetRoleTwo, roles.SetSuccess, roles.BtnSetStateJudge));
             Label("Use", roles.useBtn, "Use");
-            Label("InUse", roles.useBtn, "In use");
+            Hidden(Label("InUse", roles.useBtn, "In use").gameObject);
             roles.goldNotEnoughTip = Tip("RoleGoldNotEnough", rolePage, "Not enough gold");
             roles.buySuccessTip = Tip("BuySuccess", rolePage, "Bought");
             roles.setSuccessTip = Tip("SetSuccess", rolePage, "Chosen");
@@ -239,7 +236,7 @@ namespace Host
             Hidden(Button("FengDeZhuFuReward", bonus.dailyBonusObj, bonus.FengDeZhuFuGetReward, bonus.GetRewardSuccessTip));
             Hidden(Button("WuDiFangHuReward", bonus.dailyBonusObj, bonus.WuDiFangHuGetReward, bonus.GetRewardSuccessTip));
             Hidden(Button("HuDunReward", bonus.dailyBonusObj, bonus.HuDunGetReward, bonus.GetRewardSuccessTip));
-            bonus.getRewardSuccessTip = Hidden(Label("RewardTip", bonusRoot, "Got it").gameObject);
+            bonus.getRewardSuccessTip = Hidden(Label("RewardTip", bonusPanel, "Got it").gameObject);
             bonus.newGuideObj = Hidden(Obj("NewGuide", bonusRoot));
             bonus.newGuideObj.Add<UISprite>();
             bonus.newGuideObj.Tween<TweenScale>();

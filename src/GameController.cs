@@ -126,6 +126,8 @@ public class GameController : MonoBehaviour
         // this instance.
         my = this;
         isAlreadyFailure = false;
+        // A prop still running when the last run ended does not carry into this one.
+        StaticPropertyScript.isUseFengDeZhuFu = StaticPropertyScript.isUseHuDun = StaticPropertyScript.isUseWuDiFangHu = false;
 
         // The role must be spawned here, before Start, because Init reads currrentRole to compute
         // the camera offset.
@@ -698,6 +700,7 @@ public class GameController : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.F1))
         {
             PlayerPrefs.DeleteAll();
+            Time.timeScale = 1;
             Application.LoadLevel(Application.loadedLevelName);
         }
 

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Global flags and counter shared across scripts through static fields. They reset only on app
-/// restart, not on scene load.
+/// Global flags and counter shared across scripts through static fields. The prop flags are
+/// cleared when a level starts (GameController.Awake); the counter resets only on app restart.
 /// </summary>
 public class StaticPropertyScript : MonoBehaviour
 {

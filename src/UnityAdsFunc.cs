@@ -156,6 +156,8 @@ public class UnityAdsFunc : MonoBehaviour {
                             {
                                 countDownTimeInt = 0;
                                 PlayerPrefs.SetInt("CountDownTime", countDownTimeInt);
+                                isCanShowAds = true;
+                                GameObjActiveControl(true);
                             }
                             else
                             {
@@ -215,9 +217,7 @@ public class UnityAdsFunc : MonoBehaviour {
             {
                 isCanShowAds = true;
                 GameObjActiveControl(true);
-                // At zero the button returns and the stored value is set back to countDownNum.
-                countDownTimeInt = countDownNum;
-                PlayerPrefs.SetInt("CountDownTime", countDownNum);
+                // At zero the button returns; the 0 stored above stays, so the next start offers the ad.
             }
         }
 	}

@@ -59,6 +59,7 @@ namespace Tests
                 Assert.False(Game.Shown("/UI Root/CountDown/1") || Game.Shown("/UI Root/BeginPage") || Game.Shown("/UI Root/DaoJuGroup/HuDun"));
                 game.Run("wait 2");
                 Assert.True(Game.Shown("/UI Root/DaoJuGroup/HuDun") && Game.Shown("/UI Root/DaoJuGroup/HuDunEmpty"));
+                Assert.DoesNotContain("  CountDown" + Environment.NewLine, game.Output("show"));
             }
             using (Game game = Level("MeiTanFaDianZhan", () => PlayerPrefs.SetInt("MaxGameScore", 150)))
             {
@@ -93,7 +94,7 @@ namespace Tests
             {
                 Begin(game);
                 Transform water = Game.Find("/Lanes").transform.Find("WaterStrip(Clone)");
-                TapAt(game, water.position);
+                TapAt(game, water.position + new Vector3(-15, 0, 0));
                 Assert.False(PlayerController.my.isCanMove);
                 TapAt(game, Role.position);
                 Assert.False(PlayerController.my.isCanMove);
@@ -109,6 +110,15 @@ namespace Tests
                 TapAt(game, new Vector3(0, 0, 2));
                 game.Run("wait 1");
                 Assert.InRange(Role.position.z, 10.5f, 11.5f);
+
+                // The river is crossed on the land in its middle.
+                UnityEngine.Object.Destroy(rock);
+                TapAt(game, water.position);
+                Assert.Equal(1, Game.Find("/TapMarkers").transform.childCount);
+                TapAt(game, water.position + new Vector3(0, 0, -10));
+                game.Run("wait 4");
+                Assert.True(Role.position.z < water.position.z - 6 && Role.position.y > 0.9f);
+                Assert.False(Game.Shown("/UI Root/FirstFailurePage"));
             }
         }
 
@@ -211,6 +221,21 @@ namespace Tests
                 game.Run("wait 10");
                 Assert.Equal(5f, lane.moveTimeGap.x);
                 Assert.InRange(road.transform.Find("Car(Clone)").GetComponent<DynamicObstacleMoving>().moveSpeed, 5f, 13f);
+
+                // Each poison cloud plays its own animation.
+                GameObject cloud = Lane("PoisonRoad").GetComponent<LaneScript>().movingObjs[0];
+                List<GameObject> clouds = new List<GameObject>();
+                for (int i = 0; i < 10; i++)
+                {
+                    clouds.Add(Spawn(cloud, new Vector3(0, 1, -400 - 5 * i)));
+                }
+                game.Run("wait 0.1");
+                HashSet<object> animations = new HashSet<object>();
+                foreach (GameObject each in clouds)
+                {
+                    animations.Add(each.GetComponent<Animator>().parameters["AnimationId"]);
+                }
+                Assert.True(animations.Count > 1);
             }
         }
 
@@ -277,7 +302,7 @@ namespace Tests
             {
                 Begin(game);
                 Transform water = Game.Find("/Lanes").transform.Find("WaterStrip(Clone)");
-                Role.position = water.position + Vector3.up;
+                Role.position = water.position + new Vector3(-15, 1, 0);
                 game.Run("wait 1");
                 Assert.True(Role.localPosition.y < 0);
                 Assert.True(Game.Shown("/UI Root/FailurePage"));
@@ -287,18 +312,18 @@ namespace Tests
         [Fact]
         public void AShieldAbsorbsOneHitAndInvincibilityEveryHitForAboutFiveSeconds()
         {
-            using (Game game = Level("SenLin", () => { PlayerPrefs.SetInt("Prop2", 1); PlayerPrefs.SetInt("Prop3", 1); }))
+            using (Game game = Level("SenLin", () => { PlayerPrefs.SetInt("Prop2", 2); PlayerPrefs.SetInt("Prop3", 1); }))
             {
                 Begin(game);
                 game.Run("press HuDun");
                 Assert.True(StaticPropertyScript.isUseHuDun);
-                Assert.Equal(0, PlayerPrefs.GetInt("Prop2"));
-                Assert.True(Game.Shown("/UI Root/DaoJuGroup/HuDun/HuDun") && Game.Shown("/UI Root/DaoJuGroup/HuDunEmpty"));
+                Assert.Equal(1, PlayerPrefs.GetInt("Prop2"));
+                Assert.Contains("      HuDun" + Environment.NewLine, game.Output("show"));
                 GameObject car = Spawn(Car, Role.position + new Vector3(0, 0, -1.2f));
                 game.Run("wait 1");
                 Assert.True(car == null);
                 Assert.False(StaticPropertyScript.isUseHuDun);
-                Assert.False(Game.Shown("/UI Root/DaoJuGroup/HuDun/HuDun"));
+                Assert.DoesNotContain("      HuDun" + Environment.NewLine, game.Output("show"));
                 Assert.Null(Role.Find("HuDunEffect(Clone)"));
                 Assert.False(Game.Shown("/UI Root/FirstFailurePage"));
 
@@ -314,6 +339,10 @@ namespace Tests
                 game.Run("wait 4.5");
                 Assert.False(StaticPropertyScript.isUseWuDiFangHu);
                 Assert.Null(Role.Find("WuDiFangHuEffect(Clone)"));
+
+                // A shield left unused when the run ends does not carry into the next one.
+                game.Run("press HuDun", "press PauseBtn", "press ReplayBtn");
+                Begin(game);
                 Spawn(Car, Role.position + new Vector3(0, 0, -1.2f));
                 game.Run("wait 1");
                 Assert.True(Game.Shown("/UI Root/FirstFailurePage"));
@@ -341,6 +370,9 @@ namespace Tests
                 Assert.Equal(0, PlayerPrefs.GetInt("Prop1"));
                 Assert.True(Game.Shown("/UI Root/DaoJuGroup/FengDeZhuFuEmpty"));
                 Assert.False(Game.Shown("/UI Root/DaoJuGroup/FengDeZhuFu/Num"));
+                game.Run("wait 6.5");
+                Assert.Contains("no active button FengDeZhuFu", game.Output("press FengDeZhuFu"));
+                Assert.Equal(12f, PlayerController.my.moveSpeed);
             }
         }
 
@@ -374,9 +406,11 @@ namespace Tests
                 Assert.Equal(1f, Time.timeScale);
                 Assert.Equal("177", Game.Text("/UI Root/TimeRemaining"));
                 PlayerPrefs.SetInt("GameGold", 5000);
-                game.Run("key F1");
+                game.Run("press PauseBtn", "key F1");
                 Assert.False(PlayerPrefs.HasKey("GameGold"));
                 Assert.True(Game.Shown("/UI Root/BeginPage"));
+                Begin(game);
+                Assert.Equal("179", Game.Text("/UI Root/TimeRemaining"));
             }
         }
 

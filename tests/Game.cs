@@ -46,7 +46,6 @@ namespace Tests
         void Launch(string scene)
         {
             Program.AddScenes();
-            StaticPropertyScript.isUseFengDeZhuFu = StaticPropertyScript.isUseHuDun = StaticPropertyScript.isUseWuDiFangHu = false;
             UnityEngine.Random.generator = new System.Random(7);
             Engine.Start(Folder, scene);
         }

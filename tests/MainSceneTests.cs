@@ -38,7 +38,7 @@ namespace Tests
             {
                 game.Run("wait 3");
                 Assert.Equal("237.5", Game.Text(Ui + "PMValue"));
-                Assert.Equal((237.5f - 81.25f) / 268.75f, Game.Find(Ui + "PMBar").GetComponent<UISprite>().fillAmount, 3);
+                Assert.Contains("PMBar fill 0.581", game.Output("show"));
             }
         }
 

@@ -26,7 +26,7 @@ namespace Tests
 
                 game.Run("press MusicToggle");
                 Assert.Equal(1, PlayerPrefs.GetInt("Music"));
-                Assert.True(Game.Find("/SelectScene/MainMusic").GetComponent<AudioSource>().enabled);
+                Assert.True(Game.Find("/SelectScene/MainMusic").GetComponent<AudioSource>().isPlaying);
 
                 game.Start("SenLin");
                 Assert.False(Game.Find("/MusicAndSound/RoleRun").GetComponent<AudioSource>().enabled);
@@ -71,9 +71,10 @@ namespace Tests
                 int total = PlayerPrefs.GetInt("Prop1") + PlayerPrefs.GetInt("Prop2") + PlayerPrefs.GetInt("Prop3");
                 game.Run("press FengDeZhuFuReward", "press WuDiFangHuReward", "press HuDunReward");
                 Assert.Equal(total + 1, PlayerPrefs.GetInt("Prop1") + PlayerPrefs.GetInt("Prop2") + PlayerPrefs.GetInt("Prop3"));
-                Assert.True(Game.Shown("/SelectScene/DailyBonus/RewardTip"));
+                Assert.True(Game.Shown("/SelectScene/DailyBonus/DailyBonusPanel/RewardTip"));
                 game.Run("wait 1.5");
                 Assert.False(Game.Shown("/SelectScene/DailyBonus/DailyBonusPanel"));
+                Assert.DoesNotContain("RewardTip", game.Output("show"));
                 Assert.False(Game.Shown(Ui + "PreventCollisions"));
                 Assert.True(Game.Shown("/SelectScene/DailyBonus/CoalHint"));
 
@@ -129,6 +130,9 @@ namespace Tests
                 game.Run("press PayBtn");
                 Assert.Equal(2000, PlayerPrefs.GetInt("GameGold"));
                 Assert.True(Game.Shown(Ui + "RoleSelectPage/BuySuccess"));
+                Assert.False(Game.Shown(Ui + "RoleSelectPage/UseBtn/InUse"));
+                game.Run("wait 6.1");
+                Assert.Equal("2000", Game.Text(Ui + "GoldText"));
                 game.Run("press UseBtn");
                 Assert.Equal(1, PlayerPrefs.GetInt("RoleId"));
                 Assert.True(Game.Shown(Ui + "RoleSelectPage/UseBtn/InUse"));
@@ -176,19 +180,27 @@ namespace Tests
             }
         }
 
-        [Fact]
-        public void TheCooldownIsRestoredLessTheTimeAway()
+        [Theory]
+        [InlineData(600, 300, 296)]
+        [InlineData(600, 3600, 0)]
+        [InlineData(2, 0, 0)]
+        public void TheCooldownIsRestoredLessTheTimeAwayAndEndsWithTheAdOffered(int countDown, int secondsAway, int left)
         {
-            DateTime away = DateTime.UtcNow.AddSeconds(-300);
+            DateTime away = DateTime.UtcNow.AddSeconds(-secondsAway);
             using (Game game = Game.With("MainScene", () =>
             {
                 PlayerPrefs.SetString("EnvironmentSystem", "YES");
-                PlayerPrefs.SetInt("CountDownTime", 600);
-                PlayerPrefs.SetString("systemBackTimeStr", away.Hour + ":" + away.Minute + ":" + away.Second);
+                PlayerPrefs.SetInt("CountDownTime", countDown);
+                if (secondsAway > 0)
+                {
+                    PlayerPrefs.SetString("systemBackTimeStr", away.Hour + ":" + away.Minute + ":" + away.Second);
+                }
             }))
             {
-                game.Run("wait 3");
-                Assert.InRange(PlayerPrefs.GetInt("CountDownTime"), 296, 301);
+                game.Run("wait 3", "press AdsBtn");
+                Assert.InRange(PlayerPrefs.GetInt("CountDownTime"), left, left + 5);
+                Assert.Equal(left == 0, Game.Shown(Ui + "UnityAdsGroup/GuanKanGuangGao"));
+                Assert.Equal(left > 0, Game.Shown(Ui + "UnityAdsGroup/CountDown"));
             }
         }
 

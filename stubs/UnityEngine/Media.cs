@@ -6,29 +6,41 @@ namespace UnityEngine
 {
     public class AudioClip : Object { }
 
-    /// <summary>Plays until stopped; a disabled or inactive one does not play.</summary>
+    /// <summary>Plays until stopped; a disabled or inactive one does not play; one set to play on awake starts when enabled.</summary>
     public class AudioSource : Behaviour
     {
         internal bool playing;
         public float volume = 1;
+        public bool playOnAwake;
 
         bool CanPlay { get { return enabled && gameObject.activeInHierarchy; } }
         public bool isPlaying { get { return playing && CanPlay; } }
         public void Play() { if (CanPlay) playing = true; }
         public void Stop() { playing = false; }
         public void PlayOneShot(AudioClip clip) { }
-        internal override void OnEnabledChanged() { if (!enabled) playing = false; }
+        internal override void OnEnabledChanged()
+        {
+            if (!enabled)
+            {
+                playing = false;
+            }
+            else if (playOnAwake)
+            {
+                Play();
+            }
+        }
         internal override void OnCloned() { playing = false; }
     }
 
-    /// <summary>Keeps the parameters it is given.</summary>
+    /// <summary>Keeps the parameters it is given; a clone has its own copy of them.</summary>
     public class Animator : Behaviour
     {
-        internal readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        internal Dictionary<string, object> parameters = new Dictionary<string, object>();
         public float speed = 1;
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
+        internal override void OnCloned() { parameters = new Dictionary<string, object>(parameters); }
     }
 
     public class ParticleSystem : Component
