@@ -46,9 +46,9 @@ public class BlockScript : MonoBehaviour {
 
             if (gameObject.tag.Equals("Car") || gameObject.tag.Equals("Coal") || gameObject.tag.Equals("Wood") || gameObject.tag.Equals("PoisonCloud"))
             {
-                // With neither shield flag set, the hit kills the role. Otherwise the shield
-                // absorbs it and this obstacle is destroyed.
-                if (!StaticPropertyScript.isUseHuDun && !StaticPropertyScript.isUseWuDiFangHu)
+                // With neither shield flag set, the hit kills the role, unless it is already dying.
+                // Otherwise the shield absorbs it and this obstacle is destroyed.
+                if (!StaticPropertyScript.isUseHuDun && !StaticPropertyScript.isUseWuDiFangHu && !GameController.my.isAlreadyFailure)
                 {
                     //如果不是毒云特效，需要对角色和这个游戏物体的刚体进行一定设置, 是为了控制在毒云特效碰撞时不影响角色本身的移动 ，而其他特效就要
                     //使角色的刚体不受控制，并冻结自身的旋转，让角色右规定时间从刚体碰撞点弹开，具有一定的冲击感
@@ -113,8 +113,8 @@ public class BlockScript : MonoBehaviour {
                 }
             }
 
-            // DeadLine ignores both shields and always kills.
-            if (gameObject.tag.Equals("DeadLine"))
+            // DeadLine ignores both shields and kills a role not already dying.
+            if (gameObject.tag.Equals("DeadLine") && !GameController.my.isAlreadyFailure)
             {
                 HitSoundAndEffect(false);
                 StartCoroutine(WaitForAWhile(other.transform));
@@ -153,9 +153,9 @@ public class BlockScript : MonoBehaviour {
                
                GetComponent<TweenPosition>().enabled = true;
                GetComponent<TweenPosition>().from = transform.localPosition;
-               // The end point is the world-space offset from this piece to the target. For
-               // example, target (5,2,0) minus piece (3,0,0) gives (2,2,0).
-               GetComponent<TweenPosition>().to = WorldCoordinateDifference(GameObject.Find("/CamParent/EatPiecesTargetPoint").transform.position, transform.position);
+               // The end point is the local position moved by the world-space offset from this
+               // piece to the target. For example, target (5,2,0) minus piece (3,0,0) gives (2,2,0).
+               GetComponent<TweenPosition>().to = transform.localPosition + WorldCoordinateDifference(GameObject.Find("/CamParent/EatPiecesTargetPoint").transform.position, transform.position);
 
                // ResetToBeginning before Play restarts the tween from `from` even if it has run
                // before.

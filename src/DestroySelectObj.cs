@@ -35,10 +35,8 @@ public class DestroySelectObj : MonoBehaviour {
 				other.transform.GetComponent<SphereCollider>().enabled = false;
 				DynamicObjEndAction(other.transform.gameObject);
 				Destroy(other.gameObject,0.4f);
+				InstantiateDisappearEffect(effectPrefabs.coalPrefabDisappearObj,other.gameObject);
 			}
-			// Runs for any collider entering a coal trigger, tagged Coal or not, so every entry
-			// spawns an effect.
-			InstantiateDisappearEffect(effectPrefabs.coalPrefabDisappearObj,other.gameObject);
 			break;
 		case DynamicObstaclesType.雾霾气团:
 			if(other.tag.Equals("PoisonCloud")){
@@ -52,10 +50,8 @@ public class DestroySelectObj : MonoBehaviour {
 				other.transform.GetComponent<BoxCollider>().enabled = false;
 				DynamicObjEndAction(other.transform.gameObject);
 				Destroy(other.gameObject,0.4f);
+				InstantiateDisappearEffect(effectPrefabs.woodPrefabDisappearObj,other.gameObject);
 			}
-			// Like the coal case, the effect spawns for every entering collider, not only those
-			// tagged Wood.
-			InstantiateDisappearEffect(effectPrefabs.woodPrefabDisappearObj,other.gameObject);
 			break;
 		default:
 			break;

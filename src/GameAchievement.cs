@@ -65,7 +65,7 @@ public class GameAchievement : MonoBehaviour {
 
 	/// <summary>
 	/// Only the band matching PMValue fires, and each title pays once, since its PlayerPrefs key is
-	/// stored after the tip closes.
+	/// stored with the award.
 	/// </summary>
 	public void CalculateGameAchievement(float PMValue){
 		if (PMValue <= 300 && PMValue > 260) {
@@ -99,6 +99,7 @@ public class GameAchievement : MonoBehaviour {
 				// starting amount.
 				PlayerPrefs.SetInt("GameGold",awardCoin + this.transform.GetComponent<UILogic>().primaryGold);
 			}  
+			PlayerPrefs.SetString(title,"Yes");
 			if (!achievementObjs [achievementTipInt].activeSelf) {
 				achievementObjs [achievementTipInt].SetActive (true);
 			}
@@ -116,9 +117,6 @@ public class GameAchievement : MonoBehaviour {
 			if(achievementObjs [achievementTipInt].activeSelf){
 				achievementObjs [achievementTipInt].SetActive(false);
 			}
-			// Written only after the 2 second wait; if this object is disabled first, the title is
-			// never stored and the coins can be paid again.
-			PlayerPrefs.SetString(title,"Yes");
 		}
 	}
 }

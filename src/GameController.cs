@@ -467,7 +467,7 @@ public class GameController : MonoBehaviour
         }
 
         // Input, the timer and the deadline in Update all stay off until this point.
-        gameStart = true;
+        TimeController();
 
         for (int i = 0; i < propNum.Length; i++)
         {
@@ -714,7 +714,7 @@ public class GameController : MonoBehaviour
             // Counts one second per tick. Multiplying by timeScale means the check can never pass
             // while paused (timeScale 0), so the clock stops. currentTime is reset to the unscaled
             // time, so a pause longer than a second does not skip seconds on resume.
-            if (Time.realtimeSinceStartup * Time.timeScale - currentTime > 1)
+            if ((Time.realtimeSinceStartup - currentTime) * Time.timeScale > 1)
             {
                 currentTime = Time.realtimeSinceStartup;
 
@@ -1091,7 +1091,7 @@ public class GameController : MonoBehaviour
         }
         else
         {
-            PlayerPrefs.SetFloat(playerPrefsStr, 0.22f);
+            PlayerPrefs.SetFloat(playerPrefsStr, 40f);
         }
     }
 
@@ -1278,7 +1278,7 @@ public class GameController : MonoBehaviour
             landParcleCount--;
 
             //随机选择一种地形预设物
-            int rand = UnityEngine.Random.Range(0, lanesList.Count - 1);
+            int rand = UnityEngine.Random.Range(0, lanesList.Count);
             // tmpType records which array rand indexes: 0 forest, 1 coal, 2 lanesList.
             // Instantiation must read from that same array.
             tmpType = 2;
@@ -1292,19 +1292,19 @@ public class GameController : MonoBehaviour
             {
                 if (adventureLevelType == AdventureLevelType.无尽模式 && IsBePartOfForestOrCoalObj(name))
                 {
-                    rand = UnityEngine.Random.Range(0, forestObjs.Length - 1);
+                    rand = UnityEngine.Random.Range(0, forestObjs.Length);
                     name = forestObjs[rand].gameObject.name;
                     tmpType = 0;
                 }
                 else if (adventureLevelType == AdventureLevelType.煤炭发电厂 && IsBePartOfForestOrCoalObj(name))
                 {
-                    rand = UnityEngine.Random.Range(0, coalObjs.Length - 1);
+                    rand = UnityEngine.Random.Range(0, coalObjs.Length);
                     name = coalObjs[rand].gameObject.name;
                     tmpType = 1;
                 }
                 else
                 {
-                    rand = UnityEngine.Random.Range(0, lanesList.Count - 1);
+                    rand = UnityEngine.Random.Range(0, lanesList.Count);
                     name = lanesList[rand].laneTrans.name;
                     tmpType = 2;
                 }

@@ -42,7 +42,7 @@ public class LaneScript : MonoBehaviour {
 
 		currentTime = Time.time;
 
-		GameObject temp = Instantiate (movingObjs[Random.Range(0,movingObjs.Length-1)]) as GameObject;
+		GameObject temp = Instantiate (movingObjs[Random.Range(0,movingObjs.Length)]) as GameObject;
 		// Coal gets a random size; every other tag gets a random tint instead.
 		if(temp.transform.tag.Equals("Coal"))
 		{
@@ -86,7 +86,7 @@ public class LaneScript : MonoBehaviour {
 		if(Time.time - currentTime > moveGap)
 		{
 			currentTime = Time.time;
-			GameObject temp = Instantiate (movingObjs[Random.Range(0,movingObjs.Length-1)]) as GameObject;
+			GameObject temp = Instantiate (movingObjs[Random.Range(0,movingObjs.Length)]) as GameObject;
 				ChangeColor(temp);
 
 			// Ignore-tagged lanes keep the band from their last Init; other lanes re-band on every

@@ -114,9 +114,9 @@ public class PropDataFengDeZhuFu : Prop
 				countDownTip.transform.parent.GetComponent<UISprite>().fillAmount-= 0.2f*Time.deltaTime;
 			}
 
-			// Only the current time is multiplied by timeScale: at 1 it ticks once per real
+			// The time since the mark is multiplied by timeScale: at 1 it ticks once per real
 			// second, and at 0 it never ticks.
-			if((Time.realtimeSinceStartup*Time.timeScale)- currentTime >1)
+			if((Time.realtimeSinceStartup- currentTime)*Time.timeScale >1)
 			{
 				currentTime = Time.realtimeSinceStartup;
 				// Starting from 5, expiry runs on the sixth tick, about 6 s after use.
@@ -163,7 +163,7 @@ public class PropDataFengDeZhuFu : Prop
 
 					if(countDownTip.transform.parent.GetComponent<UISprite>())
 					{
-						countDownTip.transform.parent.GetComponent<UISprite>().enabled = true;
+						countDownTip.transform.parent.GetComponent<UISprite>().enabled = false;
 					}
 				}
 				// Runs on every tick, including the expiry tick, when it sets the text to 0.

@@ -114,9 +114,9 @@ public class PropDataWuDiFangHu : Prop {
 				// starting count of 5.
 				countDownTip.transform.parent.GetComponent<UISprite>().fillAmount -= 0.2f * Time.deltaTime;
 			}
-			// Real time is multiplied by timeScale, so with timeScale 0 the difference stays
-			// negative and the countdown halts while paused.
-			if((Time.realtimeSinceStartup * Time.timeScale) - currentTime > 1f)
+			// The real time since the mark is multiplied by timeScale, so with timeScale 0 it stays
+			// 0 and the countdown halts while paused.
+			if((Time.realtimeSinceStartup - currentTime) * Time.timeScale > 1f)
 			{
 				currentTime = Time.realtimeSinceStartup;
 				

@@ -42,12 +42,9 @@ public class RayCastControl : MonoBehaviour {
 		    {
 				if(!Application.loadedLevelName.Equals("MainScene"))
 				{
-					// Layer 5 is Unity's built-in UI layer. A hit on another layer leaves
-					// isRaycastNGUI unchanged; only a miss clears it.
-					if(hit.transform.gameObject.layer == 5)
-					{
-						isRaycastNGUI = true;
-					}
+					// Layer 5 is Unity's built-in UI layer. A hit on another layer or a miss
+					// clears isRaycastNGUI.
+					isRaycastNGUI = hit.transform.gameObject.layer == 5;
 				}
 				else
 				{
@@ -66,8 +63,8 @@ public class RayCastControl : MonoBehaviour {
 		#endregion
 		
 		#region GetMouseButton
-		// Runs every frame while the button is held, so TweenPosControl restarts the tweens each
-		// frame.
+		// Runs every frame while the button is held; on MainScene an area is picked only on the
+		// press itself.
 		if(Input.GetMouseButtonDown(0) || Input.GetMouseButton(0))
 		{
 			RaycastHit hit;
@@ -76,12 +73,9 @@ public class RayCastControl : MonoBehaviour {
 		    {
 				if(!Application.loadedLevelName.Equals("MainScene"))
 				{
-					if(hit.transform.gameObject.layer == 5)
-					{
-						isRaycastNGUI = true;
-					}
+					isRaycastNGUI = hit.transform.gameObject.layer == 5;
 				}
-				else
+				else if(Input.GetMouseButtonDown(0))
 				{
 					if(hit.transform.gameObject.layer != 5 && !hit.transform.gameObject.tag.Equals("PreventCollisions"))
 					{

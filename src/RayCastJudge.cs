@@ -32,12 +32,8 @@ public class RayCastJudge : MonoBehaviour
 			    Ray ray = cam.ScreenPointToRay (Input.mousePosition);
 			    if (Physics.Raycast (ray, out hit))
 			    {
-					// Layer 5 is the built-in UI layer; hits on other layers leave the flag as it
-					// was.
-					if(hit.transform.gameObject.layer == 5)
-					{
-						isRaycastNGUI = true;
-					}
+					// Layer 5 is the built-in UI layer; hits on other layers clear the flag.
+					isRaycastNGUI = hit.transform.gameObject.layer == 5;
 			    }
 				else
 				{
@@ -51,10 +47,7 @@ public class RayCastJudge : MonoBehaviour
 	 	    Ray ray = cam.ScreenPointToRay (Input.mousePosition);
 	 	    if (Physics.Raycast (ray, out hit))
 	 	    {
-				if(hit.transform.gameObject.layer == 5)
-				{
-					isRaycastNGUI = true;
-				}
+				isRaycastNGUI = hit.transform.gameObject.layer == 5;
 	 	    }
 			else
 			{

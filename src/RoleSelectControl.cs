@@ -167,10 +167,8 @@ public class RoleSelectControl : MonoBehaviour {
                 }
                 startPos = Input.touches[0].position;
             }
-            // Both checks read the same touch in the same frame, so the phase can't be Moved and
-            // Ended at once and this branch never runs. Touch swipes therefore only work through
-            // the mouse emulation above.
-            if (Input.GetTouch(0).phase == TouchPhase.Moved && Input.touches[0].phase == TouchPhase.Ended)
+            // The swipe is judged when the touch ends.
+            if (Input.touches[0].phase == TouchPhase.Ended)
             {
                 endPos = Input.touches[0].position;
                 if (endPos.x > startPos.x)
@@ -388,9 +386,9 @@ public class RoleSelectControl : MonoBehaviour {
     {
         while (primaryNum > targetNum)
         {
-            // Steps by rolePrice / 100, for example 100 gold per tick at a price of 10000, which
-            // is about 100 ticks. If rolePrice is below 100 the step is 0 and the loop never ends.
-            primaryNum -= rolePrice / 100;
+            // Steps by rolePrice / 100, at least 1, for example 100 gold per tick at a price of
+            // 10000, which is about 100 ticks. The last tick stops at the target.
+            primaryNum = Mathf.Max(primaryNum - Mathf.Max(rolePrice / 100, 1), targetNum);
             gameGoldText.text = primaryNum.ToString();
 
             goldIcon.enabled = true;

@@ -267,11 +267,12 @@ public class UILogic : MonoBehaviour
     }
 
     /// <summary>
-    /// Animates goldText from its current number toward the saved "GameGold". When they are already
-    /// equal, it just copies the value.
+    /// Animates goldText from its current number toward the saved "GameGold", stopping a count
+    /// still running. When they are already equal, it just copies the value.
     /// </summary>
     public void UpdateGameGold()
     {
+        StopAllCoroutines();
         if (PlayerPrefs.HasKey("GameGold"))
         {
             // Convert.ToInt32 throws FormatException if the label holds anything other than an
@@ -307,7 +308,7 @@ public class UILogic : MonoBehaviour
 
     /// <summary>
     /// Each tick moves by the step and waits 0.05 s. Example: 2000 up to 4000 at step 100 takes 20
-    /// ticks, about 1 s. Counting down always uses 100 per tick.
+    /// ticks, about 1 s. Counting down always uses 100 per tick. The last tick stops at the target.
     /// </summary>
     IEnumerator NumTextDynamicIncreaseOrDecrease(int primaryNum, int targetNum, bool increaseOrDecrease)
     {
@@ -315,7 +316,7 @@ public class UILogic : MonoBehaviour
         {
             while (primaryNum < targetNum)
             {
-                primaryNum += StaticPropertyScript.dynamicNumAddInt;
+                primaryNum = Mathf.Min(primaryNum + StaticPropertyScript.dynamicNumAddInt, targetNum);
                 goldText.text = primaryNum.ToString();
                 goldTextMainScene.text = goldText.text;
                 PlayOrColseTweenAnimation(shopGoldIcon.GetComponent<TweenScale>(), true);
@@ -327,7 +328,7 @@ public class UILogic : MonoBehaviour
         {
             while (primaryNum > targetNum)
             {
-                primaryNum-=100;
+                primaryNum = Mathf.Max(primaryNum - 100, targetNum);
                 goldText.text = primaryNum.ToString();
                 goldTextMainScene.text = goldText.text;
                 PlayOrColseTweenAnimation(shopGoldIcon.GetComponent<TweenScale>(), true);

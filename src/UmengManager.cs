@@ -4,23 +4,21 @@ using Umeng;
 public class UmengManager : MonoBehaviour
 {
     /// <summary>
-    /// True first because Start resumed the session; each callback then alternates pause and
-    /// resume.
+    /// Whether the last callback reported the app paused.
     /// </summary>
-    private bool isPause = true;
+    private bool isPause = false;
 
 	void  Start () {
 	DontDestroyOnLoad (transform.gameObject);
 	Analytics.onResume (Analytics.AppKey, Analytics.ChannelId);
 	}
 	
-	void OnApplicationPause () {
+	void OnApplicationPause (bool pauseStatus) {
+	isPause = pauseStatus;
 	if (isPause)
 		Analytics.onPause ();
 	else
 		Analytics.onResume (Analytics.AppKey, Analytics.ChannelId);
-	
-	isPause = !isPause;
 	}
 
 	void OnApplicationQuit () {

@@ -98,10 +98,10 @@ public class UnityAdsFunc : MonoBehaviour {
                     {
                         // Within the same hour, elapsed time is the difference in
                         // minute*60+second. Example: back at 20:00, launch at 25:30 gives 330 s,
-                        // so 900 leaves 570.
+                        // so 900 leaves 570. An earlier launch time is the same hour a day later.
                         int backTime = Convert.ToInt32(launT[1])*60 + Convert.ToInt32(launT[2]);
                         int launTime = Convert.ToInt32(backT[1])*60 + Convert.ToInt32(backT[2]);
-                        if ((launTime - backTime) >= countDownTimeInt)
+                        if ((launTime - backTime) >= countDownTimeInt || launTime < backTime)
                         {
                             countDownTimeInt = 0;
                             PlayerPrefs.SetInt("CountDownTime", countDownTimeInt);
@@ -140,8 +140,9 @@ public class UnityAdsFunc : MonoBehaviour {
                     }
                     else
                     {
-                        // A gap of more than one hour clears the cooldown outright.
-                        if (Convert.ToInt32(backT[0]) - Convert.ToInt32(launT[0]) > 1)
+                        // A gap of more than one hour clears the cooldown outright. Hours count round
+                        // the clock, so an earlier launch hour is the next day.
+                        if ((Convert.ToInt32(backT[0]) - Convert.ToInt32(launT[0]) + 24) % 24 > 1)
                         {
                             countDownTimeInt = 0;
                             PlayerPrefs.SetInt("CountDownTime", countDownTimeInt);

@@ -66,6 +66,10 @@ namespace Tests
                 Assert.Equal("RoleOne(Clone)", Role.name);
                 Assert.Equal("150", Game.Text("/UI Root/MaxGameScore"));
             }
+            using (Game game = Level("MeiTanFaDianZhan", null, false, "CoalRoad", "WaterStrip"))
+            {
+                Assert.NotNull(Game.Find("/Lanes").transform.Find("WaterStrip(Clone)"));
+            }
         }
 
         [Fact]
@@ -116,7 +120,7 @@ namespace Tests
                 TapAt(game, water.position);
                 Assert.Equal(1, Game.Find("/TapMarkers").transform.childCount);
                 TapAt(game, water.position + new Vector3(0, 0, -10));
-                game.Run("wait 4");
+                game.Run("wait 6");
                 Assert.True(Role.position.z < water.position.z - 6 && Role.position.y > 0.9f);
                 Assert.False(Game.Shown("/UI Root/FirstFailurePage"));
             }
@@ -150,9 +154,9 @@ namespace Tests
             using (Game game = Level("MeiTanFaDianZhan"))
             {
                 Begin(game);
-                Assert.Equal("179", Game.Text("/UI Root/TimeRemaining"));
+                Assert.Equal("180", Game.Text("/UI Root/TimeRemaining"));
                 game.Run("wait 2.1");
-                Assert.Equal("177", Game.Text("/UI Root/TimeRemaining"));
+                Assert.Equal("178", Game.Text("/UI Root/TimeRemaining"));
                 GameController.my.timeRemaining = 32;
                 game.Run("wait 2.1");
                 Assert.Equal("30", Game.Text("/UI Root/TimeRemaining"));
@@ -401,16 +405,16 @@ namespace Tests
                 Begin(game);
                 game.Run("press PauseBtn", "wait 3");
                 Assert.Equal(0f, Time.timeScale);
-                Assert.Equal("179", Game.Text("/UI Root/TimeRemaining"));
+                Assert.Equal("180", Game.Text("/UI Root/TimeRemaining"));
                 game.Run("press ContinueBtn", "wait 1.1");
                 Assert.Equal(1f, Time.timeScale);
-                Assert.Equal("177", Game.Text("/UI Root/TimeRemaining"));
+                Assert.Equal("178", Game.Text("/UI Root/TimeRemaining"));
                 PlayerPrefs.SetInt("GameGold", 5000);
                 game.Run("press PauseBtn", "key F1");
                 Assert.False(PlayerPrefs.HasKey("GameGold"));
                 Assert.True(Game.Shown("/UI Root/BeginPage"));
                 Begin(game);
-                Assert.Equal("179", Game.Text("/UI Root/TimeRemaining"));
+                Assert.Equal("180", Game.Text("/UI Root/TimeRemaining"));
             }
         }
 

@@ -19,9 +19,12 @@ namespace Tests
                 PlayerPrefs.SetInt("GameGold", 2050);
                 game.Run("press CloseGuide", "press ShopBtn", "press ShopTipOk", "wait 0.06");
                 Assert.Equal("2020", Game.Text(Ui + "GoldText"));
-                game.Run("wait 1");
-                Assert.Equal("2050", Game.Text(Ui + "GoldText"));
-                Assert.Equal("2050", Game.Text(Ui + "ShopGroup/ShopGoldText"));
+                game.Run("press BuyFengDeZhuFu", "wait 1");
+                Assert.Equal("1950", Game.Text(Ui + "GoldText"));
+                Assert.Equal("1950", Game.Text(Ui + "ShopGroup/ShopGoldText"));
+                PlayerPrefs.SetInt("GameGold", 1975);
+                game.Run("press AdsBtn", "press GuanKanGuangGao", "wait 1.2");
+                Assert.Equal("3975", Game.Text(Ui + "GoldText"));
             }
         }
 

@@ -56,6 +56,13 @@ namespace Tests
                 game.Run("wait 3");
                 Assert.Equal(2200, PlayerPrefs.GetInt("GameGold"));
             }
+            using (Game game = Game.With("MainScene", levels))
+            {
+                game.Run("wait 0.5");
+                game.Start("MainScene");
+                game.Run("wait 3");
+                Assert.Equal(2200, PlayerPrefs.GetInt("GameGold"));
+            }
         }
 
         [Fact]
@@ -184,6 +191,7 @@ namespace Tests
         [InlineData(600, 300, 296)]
         [InlineData(600, 3600, 0)]
         [InlineData(2, 0, 0)]
+        [InlineData(600, 86100, 0)]
         public void TheCooldownIsRestoredLessTheTimeAwayAndEndsWithTheAdOffered(int countDown, int secondsAway, int left)
         {
             DateTime away = DateTime.UtcNow.AddSeconds(-secondsAway);
@@ -263,6 +271,7 @@ namespace Tests
                 string events = File.ReadAllText(Path.Combine(game.Folder, "umeng_events.txt"));
                 foreach (string call in new[] { "resume\t", "start\tYOUR_UMENG_APP_KEY", "startLevel\tMainScene", "buy\tbuywindblessing\t1\t100", "pause", "event\topencoal", "kill\t" })
                     Assert.Contains(call, events);
+                Assert.True(events.IndexOf("\tpause") > events.IndexOf("\tbuy\t"));
 
                 game.Start("Example");
                 string output = game.Output("tap 400 570", "wait 2", "tap 400 370");

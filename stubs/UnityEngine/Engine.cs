@@ -88,8 +88,9 @@ namespace UnityEngine
             }
             Input.Advance();
             List<MonoBehaviour> all = Behaviours();
+            // As in Unity, a behaviour hears it is not paused as it starts.
             foreach (MonoBehaviour b in all)
-                if (!b.destroyed && b.live && !b.started) { b.started = true; b.Call("Start"); }
+                if (!b.destroyed && b.live && !b.started) { b.started = true; b.Call("OnApplicationPause", false); b.Call("Start"); }
             foreach (MonoBehaviour b in all)
                 if (!b.destroyed && b.live && b.started) b.Call("Update");
             RunCoroutines(false);
@@ -206,7 +207,7 @@ namespace UnityEngine
                 else
                 {
                     Disable(b);
-                    foreach (Coroutine c in coroutines) if (c.owner == b) c.done = true;
+                    StopCoroutines(b);
                 }
             }
             if (!now)
@@ -366,6 +367,11 @@ namespace UnityEngine
             coroutines.Add(c);
             Step(c);
             return c;
+        }
+
+        internal static void StopCoroutines(MonoBehaviour owner)
+        {
+            foreach (Coroutine c in coroutines) if (c.owner == owner) c.done = true;
         }
 
         static void Step(Coroutine c)

@@ -196,6 +196,8 @@ namespace UnityEngine
     {
         public const float Rad2Deg = 57.29578f;
         public static float Min(float a, float b) { return a < b ? a : b; }
+        public static int Min(int a, int b) { return a < b ? a : b; }
+        public static int Max(int a, int b) { return a > b ? a : b; }
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
         public static float Acos(float f) { return (float)Math.Acos(f); }
         // Halves round to the even neighbour, as Unity's does.

@@ -173,6 +173,7 @@ namespace UnityEngine
         internal bool awoken, started, live;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
+        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
         public static void print(object message) { Debug.Log(message); }
 
         internal void Call(string method, object arg = null)

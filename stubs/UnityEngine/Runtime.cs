@@ -72,7 +72,7 @@ namespace UnityEngine
         }
     }
 
-    public enum TouchPhase { Began, Moved, Ended }
+    public enum TouchPhase { Began, Ended }
 
     public struct Touch
     {
@@ -115,7 +115,6 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
         public static int touchCount { get { return 0; } }
         public static Touch[] touches { get { return noTouches; } }
-        public static Touch GetTouch(int index) { return noTouches[index]; }
     }
 
     public static class Screen
