@@ -267,11 +267,14 @@ namespace Tests
             {
                 game.Run("press CloseStory", "wait 3.5", "press CloseGuide");
                 game.TakeBonus();
-                game.Run("press ShopBtn", "press ShopBtn", "press BuyFengDeZhuFu", "pause", "press ShopClose", "tap 380 360", "wait 1.2", "press EnterBtn", "quit");
+                game.Run("press ShopBtn", "press ShopBtn", "press BuyFengDeZhuFu", "pause", "pause", "press ShopClose", "tap 380 360", "wait 1.2", "press EnterBtn", "quit");
                 string events = File.ReadAllText(Path.Combine(game.Folder, "umeng_events.txt"));
                 foreach (string call in new[] { "resume\t", "start\tYOUR_UMENG_APP_KEY", "startLevel\tMainScene", "buy\tbuywindblessing\t1\t100", "pause", "event\topencoal", "kill\t" })
                     Assert.Contains(call, events);
                 Assert.True(events.IndexOf("\tpause") > events.IndexOf("\tbuy\t"));
+                string[] lines = events.Split(Environment.NewLine);
+                int pause = Array.FindIndex(lines, line => line.Contains("\tpause\t"));
+                Assert.EndsWith("\tresume\tYOUR_UMENG_APP_KEY\t应用宝", lines[pause + 1]);
 
                 game.Start("Example");
                 string output = game.Output("tap 400 570", "wait 2", "tap 400 370");

@@ -17,7 +17,7 @@ namespace UnityEngine
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, double>> destroys = new List<KeyValuePair<Object, double>>();
-        static bool building;
+        static bool building, paused;
         static string pendingLoad;
         internal static int frame;
         internal static double time, realtime;
@@ -45,6 +45,7 @@ namespace UnityEngine
             frame = 0;
             time = realtime = 0;
             timeScale = 1;
+            paused = false;
             Errors = 0;
             Input.Reset();
             Application.dataPath = System.IO.Path.GetFullPath(dataFolder);
@@ -67,10 +68,14 @@ namespace UnityEngine
         /// <summary>A key pressed in the next frame.</summary>
         public static void Key(KeyCode key) { Input.nextKeys.Add(key); }
 
-        /// <summary>Sends a message such as OnApplicationPause or OnApplicationQuit to every behaviour.</summary>
+        /// <summary>
+        /// Sends a message such as OnApplicationPause or OnApplicationQuit to every behaviour. As in Unity,
+        /// OnApplicationPause hears in turn that the app leaves the foreground (true) and that it comes back (false).
+        /// </summary>
         public static void Send(string message)
         {
-            foreach (MonoBehaviour b in Behaviours()) if (b.awoken && !b.destroyed) b.Call(message, true);
+            if (message == "OnApplicationPause") paused = !paused;
+            foreach (MonoBehaviour b in Behaviours()) if (b.awoken && !b.destroyed) b.Call(message, paused);
         }
 
         public static void Run(float seconds)
