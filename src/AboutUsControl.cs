@@ -15,10 +15,9 @@ public class AboutUsControl : MonoBehaviour {
 	void OnEnable()
 	{
         this.isDrag=true;
-        // Each time the page opens, the text goes back to the same value as textBegin's default.
-        // The parent's position and the panel clip offset are zeroed, so scrolling restarts from
-        // the top.
-        transform.localPosition=new Vector3(transform.localPosition.x,-409f,transform.localPosition.z);
+        // Each time the page opens, the text goes back to textBegin. The parent's position and the
+        // panel clip offset are zeroed, so scrolling restarts from the top.
+        transform.localPosition=new Vector3(transform.localPosition.x,textBegin,transform.localPosition.z);
         Vector3 parentBackPos=transform.parent.localPosition;
         parentBackPos.y=0;
         transform.parent.localPosition=parentBackPos;

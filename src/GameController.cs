@@ -622,7 +622,7 @@ public class GameController : MonoBehaviour
             }
         }
 
-        ListRandom<Lane>(lanesList);
+        ListRandom(lanesList);
 
         CreateLimitedLandParcel(10);
 
@@ -794,7 +794,7 @@ public class GameController : MonoBehaviour
                     return;
                 }
 
-                string tagStr = (info.transform.tag);
+                string tagStr = info.transform.tag;
 
                 // Water areas and the role itself are not valid destinations.
                 if (!tagStr.Equals("WaterArea") && !tagStr.Equals("WaterAreaAll") && !info.transform.gameObject.tag.Equals("Role"))
@@ -854,7 +854,7 @@ public class GameController : MonoBehaviour
                     return;
                 }
 
-                string tagStr = (info.transform.tag);
+                string tagStr = info.transform.tag;
 
                 if (!tagStr.Equals("WaterArea") && !tagStr.Equals("WaterAreaAll") && !info.transform.gameObject.tag.Equals("Role"))
                 {
@@ -1105,7 +1105,7 @@ public class GameController : MonoBehaviour
         {
             case AdventureScene.煤炭发电厂:
                 //关卡结束时 游戏得分
-                gameScore = (int)timeRemaining + scrollFragmentsNum * 5;
+                gameScore = timeRemaining + scrollFragmentsNum * 5;
 
                 if (gameScore >= 120)
                 {

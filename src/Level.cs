@@ -129,19 +129,16 @@ public class Level : MonoBehaviour {
     }
 
     public virtual float GetPMValue() {
-        float value = 0.00f;
-        return value;
+        return 0;
     }
 
     public virtual float GetMaxPMValue()
     {
-        float value = 0.00f;
-        return value;
+        return 0;
     }
 
     public virtual float GetMinPMValue()
     {
-        float value = 0.00f;
-        return value;
+        return 0;
     }
 }

@@ -20,7 +20,7 @@ public class PropDataHuDun : Prop
 		if(PlayerPrefs.HasKey("Prop2"))
 		{
 			int temp = PlayerPrefs.GetInt("Prop2");
-			if((temp)>=1)
+			if(temp>=1)
 			{
 				temp--;
 				PlayerPrefs.SetInt("Prop2",temp);

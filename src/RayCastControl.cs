@@ -57,7 +57,7 @@ public class RayCastControl : MonoBehaviour {
 		    }
 			else
 			{
-				isRaycastNGUI = false;;
+				isRaycastNGUI = false;
 			}
 		}
 		#endregion
@@ -86,7 +86,7 @@ public class RayCastControl : MonoBehaviour {
 		    }
 			else
 			{
-				isRaycastNGUI = false;;
+				isRaycastNGUI = false;
 			}
 		}
 		#endregion

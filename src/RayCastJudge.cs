@@ -37,7 +37,7 @@ public class RayCastJudge : MonoBehaviour
 			    }
 				else
 				{
-					isRaycastNGUI = false;;
+					isRaycastNGUI = false;
 				}
 			}
 		}
@@ -51,7 +51,7 @@ public class RayCastJudge : MonoBehaviour
 	 	    }
 			else
 			{
-				isRaycastNGUI = false;;
+				isRaycastNGUI = false;
 			}
 		}
 	}

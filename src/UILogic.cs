@@ -27,11 +27,11 @@ public class UILogic : MonoBehaviour
     public TweenScale mainSceneGoldIcon;
     public TweenScale shopGoldIcon;
     public TweenScale roleSelectGoldIcon;
-    public UnityEngine.GameObject UITipComingSoon;
-    public UnityEngine.GameObject UITipUnlockScene;
-    public UnityEngine.GameObject unityAdsGroup;
+    public GameObject UITipComingSoon;
+    public GameObject UITipUnlockScene;
+    public GameObject unityAdsGroup;
     public GameObject grayBgObj;
-    public UnityEngine.GameObject aboutUsObj;
+    public GameObject aboutUsObj;
     public int primaryGold = 2000;
 
     void OnEnable()
