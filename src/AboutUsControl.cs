@@ -38,11 +38,11 @@ public class AboutUsControl : MonoBehaviour {
 
     public void Move(float delta)
     {
-        Vector3 vector3 = transform.localPosition;
-        vector3.y += delta;
+        Vector3 position = transform.localPosition;
+        position.y += delta;
         // Holds y within [textBegin, textEnd], so the scroll stops at textEnd.
-        vector3.y = Mathf.Clamp(vector3.y, textBegin, textEnd);
-        transform.localPosition = vector3;
+        position.y = Mathf.Clamp(position.y, textBegin, textEnd);
+        transform.localPosition = position;
 
     }
 

@@ -75,25 +75,25 @@ public class BlockScript : MonoBehaviour {
 
                         // Find returns null for a missing path or an inactive object, hence the
                         // null checks.
-                        GameObject tmpWuDiFangHuChildObj = GameObject.Find("/UI Root/DaoJuGroup/HuDun/WuDiFangHu");
-                        if (tmpWuDiFangHuChildObj!=null && tmpWuDiFangHuChildObj.activeSelf)
+                        GameObject wuDiFangHuChildObj = GameObject.Find("/UI Root/DaoJuGroup/HuDun/WuDiFangHu");
+                        if (wuDiFangHuChildObj!=null && wuDiFangHuChildObj.activeSelf)
                         {
-                            tmpWuDiFangHuChildObj.SetActive(false);
+                            wuDiFangHuChildObj.SetActive(false);
                         }
 
 
-                        GameObject tmpHuDunObj = GameObject.Find("/UI Root/DaoJuGroup/HuDun/HuDun");
-                        if (tmpHuDunObj != null && tmpHuDunObj.activeSelf)
+                        GameObject huDunObj = GameObject.Find("/UI Root/DaoJuGroup/HuDun/HuDun");
+                        if (huDunObj != null && huDunObj.activeSelf)
                         {
-                            tmpHuDunObj.SetActive(false);
+                            huDunObj.SetActive(false);
                         }
 
                         // Destroy is deferred to the end of the frame, so removing children while
                         // looping over the transform does not upset the loop.
                         if(GameController.my.currrentRole.transform.GetChildCount()>0){
-                            foreach(Transform ty in GameController.my.currrentRole.transform){
-                                if(ty.gameObject.tag.Equals("HuDunEffect")){
-                                   Destroy(ty.gameObject);
+                            foreach(Transform child in GameController.my.currrentRole.transform){
+                                if(child.gameObject.tag.Equals("HuDunEffect")){
+                                   Destroy(child.gameObject);
                                 }
                             }
                         } 
@@ -231,8 +231,8 @@ public class BlockScript : MonoBehaviour {
         {
             // The effect spawns 1.5 units above and is not parented. AutoDestory removes it after
             // 1 or 2 s, depending on its tag.
-            GameObject particleObja = Instantiate(particleEffectHitObj, new Vector3(transform.position.x, transform.position.y+1.5f, transform.position.z), Quaternion.identity) as GameObject;
-            particleObja.AddComponent<AutoDestory>();
+            GameObject particleEffect = Instantiate(particleEffectHitObj, new Vector3(transform.position.x, transform.position.y+1.5f, transform.position.z), Quaternion.identity) as GameObject;
+            particleEffect.AddComponent<AutoDestory>();
         }
 
         if (isDisappear)
@@ -257,8 +257,8 @@ public class BlockScript : MonoBehaviour {
 
             if (particleEffectHitObj != null)
             {
-                GameObject particleObja = Instantiate(particleEffectHitObj, new Vector3(transform.position.x, transform.position.y + 1.5f, transform.position.z), Quaternion.identity) as GameObject;
-                particleObja.AddComponent<AutoDestory>();
+                GameObject particleEffect = Instantiate(particleEffectHitObj, new Vector3(transform.position.x, transform.position.y + 1.5f, transform.position.z), Quaternion.identity) as GameObject;
+                particleEffect.AddComponent<AutoDestory>();
             }
         }
         else
@@ -277,8 +277,8 @@ public class BlockScript : MonoBehaviour {
                 musicAndSound.poisonCloudSound.GetComponent<AudioSource>().Play();
                 if (particleEffectHitObj != null)
                 {
-                    GameObject particleObja = Instantiate(particleEffectHitObj, new Vector3(transform.position.x, transform.position.y + 1.5f, transform.position.z), Quaternion.identity) as GameObject;
-                    particleObja.AddComponent<AutoDestory>();
+                    GameObject particleEffect = Instantiate(particleEffectHitObj, new Vector3(transform.position.x, transform.position.y + 1.5f, transform.position.z), Quaternion.identity) as GameObject;
+                    particleEffect.AddComponent<AutoDestory>();
                 }
             }
             else
@@ -289,8 +289,8 @@ public class BlockScript : MonoBehaviour {
 
         if (fragmentEffectObj != null)
         {
-            GameObject fragmentEffectObja = Instantiate(fragmentEffectObj, new Vector3(transform.position.x, transform.position.y + 1.5f, transform.position.z), Quaternion.identity) as GameObject;
-            fragmentEffectObja.AddComponent<AutoDestory>();
+            GameObject fragmentEffect = Instantiate(fragmentEffectObj, new Vector3(transform.position.x, transform.position.y + 1.5f, transform.position.z), Quaternion.identity) as GameObject;
+            fragmentEffect.AddComponent<AutoDestory>();
         }
 
         Destroy(gameObject);

@@ -51,11 +51,11 @@ public class CrashLandJudge : MonoBehaviour {
         role.transform.parent.GetChild(0).GetComponent<Animator>().SetBool("RunToDead", true);
         // Each entry adds a new TweenPosition that sinks the parent 3.74 units in local space over
         // 0.5 s. This matches the wait below, so the failure event fires as the sinking ends.
-        TweenPosition tmpPos = transform.parent.gameObject.AddComponent<TweenPosition>();
-        tmpPos.from = new Vector3(transform.parent.localPosition.x, transform.parent.localPosition.y, transform.parent.localPosition.z);
-        tmpPos.to = new Vector3(transform.parent.localPosition.x, transform.parent.localPosition.y -3.74f, transform.parent.localPosition.z);
-        tmpPos.duration = 0.5f;
-        tmpPos.Play();
+        TweenPosition tweenPosition = transform.parent.gameObject.AddComponent<TweenPosition>();
+        tweenPosition.from = new Vector3(transform.parent.localPosition.x, transform.parent.localPosition.y, transform.parent.localPosition.z);
+        tweenPosition.to = new Vector3(transform.parent.localPosition.x, transform.parent.localPosition.y -3.74f, transform.parent.localPosition.z);
+        tweenPosition.duration = 0.5f;
+        tweenPosition.Play();
         yield return new WaitForSeconds(0.5f);
 
         // FirstFailure is shared with BlockScript and DeadLineJudge.
@@ -85,11 +85,11 @@ public class CrashLandJudge : MonoBehaviour {
 
         if (particleEffectHitObj != null)
         {
-            GameObject particleObja = Instantiate(particleEffectHitObj, new Vector3(transform.position.x, transform.position.y + 1.5f, transform.position.z), Quaternion.identity) as GameObject;
+            GameObject particleEffect = Instantiate(particleEffectHitObj, new Vector3(transform.position.x, transform.position.y + 1.5f, transform.position.z), Quaternion.identity) as GameObject;
             // Parented to this object, so the effect sinks with the role. If this object is
             // destroyed first, the effect goes with it.
-            particleObja.transform.parent = transform;
-            particleObja.AddComponent<AutoDestory>();
+            particleEffect.transform.parent = transform;
+            particleEffect.AddComponent<AutoDestory>();
         }
 
         if (isDisappear)

@@ -132,10 +132,10 @@ public class DailyBonus : MonoBehaviour {
 
                 // The upper bound is exclusive, so child 0, 1 or 2 is picked; dailyBonusObj needs
                 // at least three children.
-                int tmpIndex = Random.Range(0, 3);
+                int rewardIndex = Random.Range(0, 3);
 
-                if(!dailyBonusObj.transform.GetChild(tmpIndex).gameObject.activeSelf){
-                   dailyBonusObj.transform.GetChild(tmpIndex).gameObject.SetActive(true);
+                if(!dailyBonusObj.transform.GetChild(rewardIndex).gameObject.activeSelf){
+                   dailyBonusObj.transform.GetChild(rewardIndex).gameObject.SetActive(true);
                 }
             }
            
@@ -164,9 +164,9 @@ public class DailyBonus : MonoBehaviour {
 
         // A missing key starts the count at 1; otherwise the stored count goes up by one.
         if(PlayerPrefs.HasKey("Prop"+propId)){
-            int tmpPropNum = PlayerPrefs.GetInt("Prop" +propId);
-            tmpPropNum += 1;
-            PlayerPrefs.SetInt("Prop" + propId, tmpPropNum);
+            int propNum = PlayerPrefs.GetInt("Prop" +propId);
+            propNum += 1;
+            PlayerPrefs.SetInt("Prop" + propId, propNum);
         }else{
             PlayerPrefs.SetInt("Prop" + propId, 1);
         }

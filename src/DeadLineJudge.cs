@@ -74,11 +74,11 @@ public class DeadLineJudge : MonoBehaviour {
 
         if (particleEffectHitObj != null)
         {
-            GameObject particleObja = Instantiate(particleEffectHitObj, new Vector3(transform.position.x, transform.position.y + 1.5f, transform.position.z), Quaternion.identity) as GameObject;
+            GameObject particleEffect = Instantiate(particleEffectHitObj, new Vector3(transform.position.x, transform.position.y + 1.5f, transform.position.z), Quaternion.identity) as GameObject;
             // Parented to the dead line, so the effect stays at the line rather than following the
             // role.
-            particleObja.transform.parent = transform;
-            particleObja.AddComponent<AutoDestory>();
+            particleEffect.transform.parent = transform;
+            particleEffect.AddComponent<AutoDestory>();
         }
 
         if (isDisappear)

@@ -87,14 +87,14 @@ public class DestroySelectObj : MonoBehaviour {
 	/// every direct child need a ParticleSystem.
 	/// </summary>
 	void InstantiateDisappearEffect(GameObject effectObj,GameObject obj){
-		GameObject tmpObj = Instantiate (effectObj, obj.transform.position, Quaternion.identity) as GameObject;
-		tmpObj.transform.position = obj.transform.position;
-		tmpObj.transform.localScale = Vector3.one;
-		tmpObj.transform.parent = effectPrefabs.EffectParentObj.transform;
-		tmpObj.AddComponent<AutoDestory> ();
-		tmpObj.GetComponent<ParticleSystem> ().Play ();
-		if (tmpObj.transform.childCount > 0) {
-			foreach(Transform child in tmpObj.transform){
+		GameObject effectClone = Instantiate (effectObj, obj.transform.position, Quaternion.identity) as GameObject;
+		effectClone.transform.position = obj.transform.position;
+		effectClone.transform.localScale = Vector3.one;
+		effectClone.transform.parent = effectPrefabs.EffectParentObj.transform;
+		effectClone.AddComponent<AutoDestory> ();
+		effectClone.GetComponent<ParticleSystem> ().Play ();
+		if (effectClone.transform.childCount > 0) {
+			foreach(Transform child in effectClone.transform){
 				child.GetComponent<ParticleSystem>().Play();	
 			}
 		}

@@ -91,9 +91,9 @@ public class GameAchievement : MonoBehaviour {
 	IEnumerator AchievementTipControl(string title,int achievementTipInt,int awardCoin){
 		if (!PlayerPrefs.HasKey (title)) {
 			if(PlayerPrefs.HasKey("GameGold")){
-				int tmpGold = PlayerPrefs.GetInt("GameGold");
-				tmpGold += awardCoin;
-				PlayerPrefs.SetInt("GameGold",tmpGold);
+				int gold = PlayerPrefs.GetInt("GameGold");
+				gold += awardCoin;
+				PlayerPrefs.SetInt("GameGold",gold);
 			}else{
 				// Without a saved balance, the award is added to UILogic's primaryGold as the
 				// starting amount.
@@ -104,12 +104,12 @@ public class GameAchievement : MonoBehaviour {
 				achievementObjs [achievementTipInt].SetActive (true);
 			}
 			if(achievementEffect != null){
-				GameObject tmpObj = Instantiate(achievementEffect,Vector3.zero,Quaternion.identity) as GameObject;
-				tmpObj.AddComponent<AutoDestory>();
-				tmpObj.transform.parent = achievementObjs[achievementTipInt].transform;
-				tmpObj.transform.localScale = Vector3.one * 5;
-				tmpObj.transform.localPosition = Vector3.zero;
-				tmpObj.transform.GetComponent<ParticleSystem>().Play();
+				GameObject effectClone = Instantiate(achievementEffect,Vector3.zero,Quaternion.identity) as GameObject;
+				effectClone.AddComponent<AutoDestory>();
+				effectClone.transform.parent = achievementObjs[achievementTipInt].transform;
+				effectClone.transform.localScale = Vector3.one * 5;
+				effectClone.transform.localPosition = Vector3.zero;
+				effectClone.transform.GetComponent<ParticleSystem>().Play();
 			} 
 			StaticPropertyScript.dynamicNumAddInt = 100;
 			this.transform.GetComponent<UILogic>().UpdateGameGold();

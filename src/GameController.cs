@@ -192,15 +192,15 @@ public class GameController : MonoBehaviour
         {
             if (role.roleId == roleId)
             {
-                GameObject tmpRole = Instantiate(role.gameObject) as GameObject;
+                GameObject roleClone = Instantiate(role.gameObject) as GameObject;
                 // The animator stays off until BeginCountDown, so the role holds still behind the
                 // start page.
-                tmpRole.transform.GetChild(0).GetComponent<Animator>().enabled = false;
-                tmpRole.transform.parent = roleParent.transform;
-                tmpRole.transform.localPosition = role.roleInitPos;
-                tmpRole.transform.localRotation = Quaternion.Euler(role.roleInitRot);
-                tmpRole.transform.localScale = role.roleInitScale;
-                currrentRole = tmpRole.GetComponent<Role>();
+                roleClone.transform.GetChild(0).GetComponent<Animator>().enabled = false;
+                roleClone.transform.parent = roleParent.transform;
+                roleClone.transform.localPosition = role.roleInitPos;
+                roleClone.transform.localRotation = Quaternion.Euler(role.roleInitRot);
+                roleClone.transform.localScale = role.roleInitScale;
+                currrentRole = roleClone.GetComponent<Role>();
             }
         }
     }
@@ -635,20 +635,20 @@ public class GameController : MonoBehaviour
     /// its upper bound, so rand runs from 0 to Count − 2 and the last slot is never a swap target.
     /// A list of one gives Range(0, 0), which returns 0.
     /// </summary>
-    List<T> ListRandom<T>(List<T> tmpList)
+    List<T> ListRandom<T>(List<T> list)
     {
-        for (int i = 0; i < tmpList.Count; i++)
+        for (int i = 0; i < list.Count; i++)
         {
-            int rand = UnityEngine.Random.Range(0, tmpList.Count - 1);
+            int rand = UnityEngine.Random.Range(0, list.Count - 1);
 
             if (rand != i)
             {
-                T tmp = tmpList[i];
-                tmpList[i] = tmpList[rand];
-                tmpList[rand] = tmp;
+                T tmp = list[i];
+                list[i] = list[rand];
+                list[rand] = tmp;
             }
         }
-        return tmpList;
+        return list;
     }
 
     /// <summary>
@@ -683,9 +683,9 @@ public class GameController : MonoBehaviour
     /// </summary>
     void MouseClickEffectControl(Vector3 clickPos)
     {
-        GameObject tmpMouseClickEffectObj = Instantiate(mouseClickEffectObj, clickPos, Quaternion.identity) as GameObject;
-        tmpMouseClickEffectObj.transform.parent = mouseClickEffectParent.transform;
-        Destroy(tmpMouseClickEffectObj, 1f);
+        GameObject mouseClickEffect = Instantiate(mouseClickEffectObj, clickPos, Quaternion.identity) as GameObject;
+        mouseClickEffect.transform.parent = mouseClickEffectParent.transform;
+        Destroy(mouseClickEffect, 1f);
     }
 
     public GameObject deadLineObj;
@@ -1048,8 +1048,8 @@ public class GameController : MonoBehaviour
     {
         if (PlayerPrefs.HasKey(levelStr))
         {
-            int tmpInt = PlayerPrefs.GetInt(levelStr);
-            if (tmpInt < levelNum)
+            int storedLevel = PlayerPrefs.GetInt(levelStr);
+            if (storedLevel < levelNum)
             {
                 PlayerPrefs.SetInt(levelStr, levelNum);
             }
@@ -1065,8 +1065,8 @@ public class GameController : MonoBehaviour
     {
         if (PlayerPrefs.HasKey(playerPrefsStr))
         {
-            float tmpFloat = PlayerPrefs.GetFloat(playerPrefsStr);
-            if (tmpFloat > 0.22f - multipleRalation * 0.009166666f)
+            float storedValue = PlayerPrefs.GetFloat(playerPrefsStr);
+            if (storedValue > 0.22f - multipleRalation * 0.009166666f)
             {
                 PlayerPrefs.SetFloat(playerPrefsStr, 0.22f - multipleRalation * 0.009166666f);
             }
@@ -1082,9 +1082,9 @@ public class GameController : MonoBehaviour
     {
         if (PlayerPrefs.HasKey(playerPrefsStr))
         {
-            float tmpFloat = PlayerPrefs.GetFloat(playerPrefsStr);
+            float storedValue = PlayerPrefs.GetFloat(playerPrefsStr);
 
-            if (tmpFloat < 40f + multipleRalation * 4.5833335f)
+            if (storedValue < 40f + multipleRalation * 4.5833335f)
             {
                 PlayerPrefs.SetFloat(playerPrefsStr, 40f + multipleRalation * 4.5833335f);
             }
@@ -1270,8 +1270,8 @@ public class GameController : MonoBehaviour
     //动态创建限定数量的地块预设物
     void CreateLimitedLandParcel(int landParcleCount)
     {
-        string tmpNameStr = string.Empty;
-        int tmpType = -1;
+        string lastName = string.Empty;
+        int poolType = -1;
 
         while (landParcleCount > 0)
         {
@@ -1279,58 +1279,58 @@ public class GameController : MonoBehaviour
 
             //随机选择一种地形预设物
             int rand = UnityEngine.Random.Range(0, lanesList.Count);
-            // tmpType records which array rand indexes: 0 forest, 1 coal, 2 lanesList.
+            // poolType records which array rand indexes: 0 forest, 1 coal, 2 lanesList.
             // Instantiation must read from that same array.
-            tmpType = 2;
+            poolType = 2;
 
             string name = lanesList[rand].laneTrans.name;
 
-            // tmpNameStr is local, so repeats are prevented only within one call. Single-strip
+            // lastName is local, so repeats are prevented only within one call. Single-strip
             // calls from Update can place the same strip twice in a row. A pool made of one name
             // would loop forever here.
-            while (name.Equals(tmpNameStr))
+            while (name.Equals(lastName))
             {
                 if (adventureLevelType == AdventureLevelType.无尽模式 && IsBePartOfForestOrCoalObj(name))
                 {
                     rand = UnityEngine.Random.Range(0, forestObjs.Length);
                     name = forestObjs[rand].gameObject.name;
-                    tmpType = 0;
+                    poolType = 0;
                 }
                 else if (adventureLevelType == AdventureLevelType.煤炭发电厂 && IsBePartOfForestOrCoalObj(name))
                 {
                     rand = UnityEngine.Random.Range(0, coalObjs.Length);
                     name = coalObjs[rand].gameObject.name;
-                    tmpType = 1;
+                    poolType = 1;
                 }
                 else
                 {
                     rand = UnityEngine.Random.Range(0, lanesList.Count);
                     name = lanesList[rand].laneTrans.name;
-                    tmpType = 2;
+                    poolType = 2;
                 }
             }
 
-            if (adventureLevelType == AdventureLevelType.无尽模式 && tmpType == 0)
+            if (adventureLevelType == AdventureLevelType.无尽模式 && poolType == 0)
             {
-                GameObject tmpObj2 = Instantiate(forestObjs[rand], new Vector3(0, 0, laneInitPos), Quaternion.identity) as GameObject;
-                tmpObj2.transform.parent = landParcleParentTrans;
-                laneQueueObj.Enqueue(tmpObj2);
+                GameObject landParcel = Instantiate(forestObjs[rand], new Vector3(0, 0, laneInitPos), Quaternion.identity) as GameObject;
+                landParcel.transform.parent = landParcleParentTrans;
+                laneQueueObj.Enqueue(landParcel);
             }
-            else if (adventureLevelType == AdventureLevelType.煤炭发电厂 && tmpType == 1)
+            else if (adventureLevelType == AdventureLevelType.煤炭发电厂 && poolType == 1)
             {
-                GameObject tmpObj2 = Instantiate(coalObjs[rand], new Vector3(0, 0, laneInitPos), Quaternion.identity) as GameObject;
-                tmpObj2.transform.parent = landParcleParentTrans;
-                laneQueueObj.Enqueue(tmpObj2);
+                GameObject landParcel = Instantiate(coalObjs[rand], new Vector3(0, 0, laneInitPos), Quaternion.identity) as GameObject;
+                landParcel.transform.parent = landParcleParentTrans;
+                laneQueueObj.Enqueue(landParcel);
             }
             else
             {
                 //然后在适当的位置生成随机出来的地形预设物
-                GameObject tmpObj = Instantiate(lanesList[rand].laneTrans, new Vector3(0, 0, laneInitPos), Quaternion.identity) as GameObject;
-                tmpObj.transform.parent = landParcleParentTrans;
-                laneQueueObj.Enqueue(tmpObj);
+                GameObject landParcel = Instantiate(lanesList[rand].laneTrans, new Vector3(0, 0, laneInitPos), Quaternion.identity) as GameObject;
+                landParcel.transform.parent = landParcleParentTrans;
+                laneQueueObj.Enqueue(landParcel);
             }
 
-            tmpNameStr = name;
+            lastName = name;
 
             laneInitPos -= laneWidth;
         }
@@ -1339,9 +1339,9 @@ public class GameController : MonoBehaviour
     //动态创建表示地块边界的预设物
     void CreateBoundaryLandParcel()
     {
-        GameObject tmpObj = Instantiate(laneObj, new Vector3(0, 0, laneInitPos), Quaternion.identity) as GameObject;
-        tmpObj.transform.parent = landParcleParentTrans;
-        laneQueueObj.Enqueue(tmpObj);
+        GameObject landParcel = Instantiate(laneObj, new Vector3(0, 0, laneInitPos), Quaternion.identity) as GameObject;
+        landParcel.transform.parent = landParcleParentTrans;
+        laneQueueObj.Enqueue(landParcel);
         laneInitPos -= laneWidth;
     }
 

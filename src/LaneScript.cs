@@ -42,38 +42,38 @@ public class LaneScript : MonoBehaviour {
 
 		currentTime = Time.time;
 
-		GameObject temp = Instantiate (movingObjs[Random.Range(0,movingObjs.Length)]) as GameObject;
+		GameObject obstacle = Instantiate (movingObjs[Random.Range(0,movingObjs.Length)]) as GameObject;
 		// Coal gets a random size; every other tag gets a random tint instead.
-		if(temp.transform.tag.Equals("Coal"))
+		if(obstacle.transform.tag.Equals("Coal"))
 		{
-			ChangeSize(temp);
+			ChangeSize(obstacle);
 		}
 		else
 		{
-			ChangeColor(temp);
+			ChangeColor(obstacle);
 		}
 
 		// This overwrites the speed and gap just picked, so the band for the current distance
 		// always wins.
 		SpeedControl (GameController.my.curDistance);
 
-		temp.GetComponent<DynamicObstacleMoving>().SetMovingSpeed(speed);
-		temp.transform.position = laneStart.transform.position;
-		temp.transform.LookAt(laneEnd.transform);
-		temp.transform.parent = parentObj.transform;
+		obstacle.GetComponent<DynamicObstacleMoving>().SetMovingSpeed(speed);
+		obstacle.transform.position = laneStart.transform.position;
+		obstacle.transform.LookAt(laneEnd.transform);
+		obstacle.transform.parent = parentObj.transform;
 				
-				DynamicObjInitAction(temp);
+				DynamicObjInitAction(obstacle);
 
 				// Pushes the first obstacle 30 to 70 units toward laneEnd, since LookAt made
 				// forward point there.
 				if(!transform.tag.Equals("DynamicObstaclesIgnore"))
-					temp.transform.Translate(Vector3.forward*Random.Range(30f,70f));
+					obstacle.transform.Translate(Vector3.forward*Random.Range(30f,70f));
 
 				// Ignore-tagged lanes skip that offset and play a disappear effect at the spawn
 				// point instead.
 				if(transform.tag.Equals("DynamicObstaclesIgnore"))
 				{
-					InstatiateEffect(temp);
+					InstatiateEffect(obstacle);
 				}
 
 
@@ -86,24 +86,24 @@ public class LaneScript : MonoBehaviour {
 		if(Time.time - currentTime > moveGap)
 		{
 			currentTime = Time.time;
-			GameObject temp = Instantiate (movingObjs[Random.Range(0,movingObjs.Length)]) as GameObject;
-				ChangeColor(temp);
+			GameObject obstacle = Instantiate (movingObjs[Random.Range(0,movingObjs.Length)]) as GameObject;
+				ChangeColor(obstacle);
 
 			// Ignore-tagged lanes keep the band from their last Init; other lanes re-band on every
 			// spawn.
 			if(!transform.tag.Equals("DynamicObstaclesIgnore"))
 				SpeedControl (GameController.my.curDistance);
 
-			temp.GetComponent<DynamicObstacleMoving>().SetMovingSpeed(speed);
-			temp.transform.position = laneStart.transform.position;
-			temp.transform.LookAt(laneEnd.transform);
-			temp.transform.parent = parentObj.transform;
+			obstacle.GetComponent<DynamicObstacleMoving>().SetMovingSpeed(speed);
+			obstacle.transform.position = laneStart.transform.position;
+			obstacle.transform.LookAt(laneEnd.transform);
+			obstacle.transform.parent = parentObj.transform;
 
-			DynamicObjInitAction(temp);
+			DynamicObjInitAction(obstacle);
 
 			if(transform.tag.Equals("DynamicObstaclesIgnore"))
 			{
-				InstatiateEffect(temp);
+				InstatiateEffect(obstacle);
 			}
 		}
 	}
@@ -147,23 +147,23 @@ public class LaneScript : MonoBehaviour {
 			objPrefab = effectPrefabs.woodPrefabDisappearObj;
 		}
 
-		GameObject temp = Instantiate (objPrefab,Vector3.zero,Quaternion.identity) as GameObject;
-		Vector3 temppos = obj.transform.position;
-		temppos.y=obj.transform.position.y-2;
-		temp.transform.position = temppos;
-		temp.transform.localScale = Vector3.one;
+		GameObject effectClone = Instantiate (objPrefab,Vector3.zero,Quaternion.identity) as GameObject;
+		Vector3 effectPosition = obj.transform.position;
+		effectPosition.y=obj.transform.position.y-2;
+		effectClone.transform.position = effectPosition;
+		effectClone.transform.localScale = Vector3.one;
 		// Assigning the parent keeps the world position just set.
-		temp.transform.parent = effectPrefabs.EffectParentObj.transform;
-		temp.AddComponent<AutoDestory>();
-		if(temp.GetComponent<ParticleSystem>())
+		effectClone.transform.parent = effectPrefabs.EffectParentObj.transform;
+		effectClone.AddComponent<AutoDestory>();
+		if(effectClone.GetComponent<ParticleSystem>())
 		{
-			temp.GetComponent<ParticleSystem>().Play();
+			effectClone.GetComponent<ParticleSystem>().Play();
 		}
 
 		// Only the root and its direct children are started; deeper particle systems are not.
-		if(temp.transform.childCount>0)
+		if(effectClone.transform.childCount>0)
 		{
-			foreach(Transform child in temp.transform)
+			foreach(Transform child in effectClone.transform)
 			{
 				if(child.GetComponent<ParticleSystem>())
 				{
@@ -177,14 +177,14 @@ public class LaneScript : MonoBehaviour {
 	{
 		// The int Range excludes 255, so each channel is 100 to 254 over 255, about 0.39 to 0.996,
 		// and tints are never dark.
-		Color tempColor = new Color(Random.Range(100,255)/255.0f,Random.Range(100,255)/255.0f,Random.Range(100,255)/255.0f,1);
+		Color tint = new Color(Random.Range(100,255)/255.0f,Random.Range(100,255)/255.0f,Random.Range(100,255)/255.0f,1);
 		// Only direct children are tinted; reading renderer.material gives each a material copy,
 		// not the shared asset.
 		foreach(Transform child in obj.transform)
 		{
 			if(child.renderer.material)
 			{
-				child.renderer.material.color = tempColor;
+				child.renderer.material.color = tint;
 			}
 		}
 	}

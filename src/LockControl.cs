@@ -9,11 +9,11 @@ public class LockControl : MonoBehaviour {
 		{
 			// The lock is parented here with a fixed local offset, scale and tilt, so it moves and
 			// hides with this object.
-			GameObject temp = Instantiate (lockObj,Vector3.zero,Quaternion.identity) as GameObject;
-			temp.transform.parent = transform;
-			temp.transform.localPosition = new Vector3(2.63f,1,-3.4f);
-			temp.transform.localScale = Vector3.one * 0.8f;
-			temp.transform.localRotation = Quaternion.Euler(new Vector3(-23.8f,-44.3f,-0.0089f));
+			GameObject lockClone = Instantiate (lockObj,Vector3.zero,Quaternion.identity) as GameObject;
+			lockClone.transform.parent = transform;
+			lockClone.transform.localPosition = new Vector3(2.63f,1,-3.4f);
+			lockClone.transform.localScale = Vector3.one * 0.8f;
+			lockClone.transform.localRotation = Quaternion.Euler(new Vector3(-23.8f,-44.3f,-0.0089f));
 		}
 	}
 	

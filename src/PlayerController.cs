@@ -110,8 +110,8 @@ public class PlayerController : MonoBehaviour {
 	public void MoveTo(Vector3 target)
 	{
 		// The target is flattened to the player's height, so only horizontal direction is checked.
-		Vector3 dirtemp = new Vector3(target.x,transform.position.y,target.z) -transform.position;
-		direction = dirtemp.normalized;
+		Vector3 flatDirection = new Vector3(target.x,transform.position.y,target.z) -transform.position;
+		direction = flatDirection.normalized;
 
 		// When the way is blocked, the previous target and move state stay as they were.
 		if(CanMove(direction))

@@ -7,20 +7,20 @@ public class PoisonCloudAnimationControl : MonoBehaviour {
 	void Start () {
 		// The int Range excludes 11, so values are 1 to 10; ids 0 to 3 each get 2 chances in 10,
 		// and 5 or 10 reach the last two branches.
-		int temp = Random.Range(1,11);
-		if(temp==1||temp==6)
+		int randomNumber = Random.Range(1,11);
+		if(randomNumber==1||randomNumber==6)
 		{
 			GetComponent<Animator>().SetInteger("AnimationId",0);
 		}
-		else if(temp==2||temp==7)
+		else if(randomNumber==2||randomNumber==7)
 		{
 			GetComponent<Animator>().SetInteger("AnimationId",1);
 		}
-		else if(temp==3||temp==8)
+		else if(randomNumber==3||randomNumber==8)
 		{
 			GetComponent<Animator>().SetInteger("AnimationId",2);
 		}
-		else if(temp==4||temp==9)
+		else if(randomNumber==4||randomNumber==9)
 		{
 			GetComponent<Animator>().SetInteger("AnimationId",3);
 		}

@@ -41,11 +41,11 @@ public class PropDataFengDeZhuFu : Prop
 		// The count is lowered only while positive, so it never goes below 0.
 		if(PlayerPrefs.HasKey("Prop1"))
 		{
-			int temp = PlayerPrefs.GetInt("Prop1");
-			if(temp >0)
+			int propNum = PlayerPrefs.GetInt("Prop1");
+			if(propNum >0)
 			{
-				temp--;
-				PlayerPrefs.SetInt("Prop1",temp);
+				propNum--;
+				PlayerPrefs.SetInt("Prop1",propNum);
 			}
 		}
 
@@ -53,16 +53,16 @@ public class PropDataFengDeZhuFu : Prop
 		// boost.
 		PlayerController.my.RoleSpeedController(1.6f);
 
-		GameObject tempObj1 = GameObject.Instantiate(effect,GameController.my.currrentRole.transform.position,Quaternion.identity) as GameObject;
-		tempObj1.transform.parent = GameController.my.currrentRole.transform;
-		tempObj1.transform.localPosition = new Vector3(1.55f,-1.4f,0);
-		tempObj1.transform.localRotation = Quaternion.Euler(Vector3.zero);
+		GameObject effectClone = GameObject.Instantiate(effect,GameController.my.currrentRole.transform.position,Quaternion.identity) as GameObject;
+		effectClone.transform.parent = GameController.my.currrentRole.transform;
+		effectClone.transform.localPosition = new Vector3(1.55f,-1.4f,0);
+		effectClone.transform.localRotation = Quaternion.Euler(Vector3.zero);
 		// Expiry uses this tag to find and destroy the effect among the role's children.
-		tempObj1.tag = "FengDeZhuFuEffect";
+		effectClone.tag = "FengDeZhuFuEffect";
 
-		if(tempObj1.GetComponent<AudioSource>().enabled)
+		if(effectClone.GetComponent<AudioSource>().enabled)
 		{
-			tempObj1.GetComponent<AudioSource>().Play();
+			effectClone.GetComponent<AudioSource>().Play();
 		}
 
 		if(!countDownTip.gameObject.activeSelf)

@@ -19,25 +19,25 @@ public class PropDataHuDun : Prop
 		// The count drops by one only when it is at least 1, so it never goes below 0.
 		if(PlayerPrefs.HasKey("Prop2"))
 		{
-			int temp = PlayerPrefs.GetInt("Prop2");
-			if(temp>=1)
+			int propNum = PlayerPrefs.GetInt("Prop2");
+			if(propNum>=1)
 			{
-				temp--;
-				PlayerPrefs.SetInt("Prop2",temp);
+				propNum--;
+				PlayerPrefs.SetInt("Prop2",propNum);
 			}
 		}
 
-		GameObject tempObj1 = GameObject.Instantiate(effect,GameController.my.currrentRole.transform.position,Quaternion.identity) as GameObject;
-		tempObj1.transform.parent = GameController.my.currrentRole.transform;
+		GameObject effectClone = GameObject.Instantiate(effect,GameController.my.currrentRole.transform.position,Quaternion.identity) as GameObject;
+		effectClone.transform.parent = GameController.my.currrentRole.transform;
 		// Zero angles give the identity rotation, so the radian-based EulerAngles call changes
 		// nothing here.
-		tempObj1.transform.localRotation = Quaternion.EulerAngles(Vector3.zero);
-		tempObj1.transform.localPosition = new Vector3(-0.04f,0f,-0.25f);
+		effectClone.transform.localRotation = Quaternion.EulerAngles(Vector3.zero);
+		effectClone.transform.localPosition = new Vector3(-0.04f,0f,-0.25f);
 
-		tempObj1.tag = "HuDunEffect";
-		if(tempObj1.GetComponent<AudioSource>().enabled)
+		effectClone.tag = "HuDunEffect";
+		if(effectClone.GetComponent<AudioSource>().enabled)
 		{
-			tempObj1.GetComponent<AudioSource>().Play();
+			effectClone.GetComponent<AudioSource>().Play();
 		}
 
 		if(!WuDiFangHuMaskObj.activeSelf)

@@ -46,11 +46,11 @@ public class PropDataWuDiFangHu : Prop {
 		// is left missing.
 		if(PlayerPrefs.HasKey("Prop3"))
 		{
-			int temp = PlayerPrefs.GetInt("Prop3");
-			if(temp >= 1)
+			int propNum = PlayerPrefs.GetInt("Prop3");
+			if(propNum >= 1)
 			{
-				temp--;
-				PlayerPrefs.SetInt("Prop3",temp);
+				propNum--;
+				PlayerPrefs.SetInt("Prop3",propNum);
 			}
 		}
 		

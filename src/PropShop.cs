@@ -106,9 +106,9 @@ public class PropShop : MonoBehaviour {
 		{
 			if(PlayerPrefs.HasKey("Prop"+propId))
 			{
-				int temp = PlayerPrefs.GetInt("Prop"+propId);
-				temp++;
-				PlayerPrefs.SetInt("Prop"+propId,temp);
+				int propNum = PlayerPrefs.GetInt("Prop"+propId);
+				propNum++;
+				PlayerPrefs.SetInt("Prop"+propId,propNum);
 				
 				PlayerPrefs.SetInt("GameGold",PlayerPrefs.GetInt("GameGold") - currentProp.propPrice);
 				

@@ -265,13 +265,11 @@ public class RoleSelectControl : MonoBehaviour {
         StartCoroutine(changBtn(direction));
     }
     //control switch button during selecting
-    IEnumerator changBtn(bool isChangeBtn)
+    IEnumerator changBtn(bool direction)
     {
-        // This parameter hides the isChangeBtn field. The value here is the swipe direction, not
-        // the field.
         yield return new WaitForSeconds(0.8f);
 
-        if (!isChangeBtn)
+        if (!direction)
         {
             //set pay money role state
             if (roleOne.transform.localPosition != new Vector3(46.1f, 24.6f, -16.8f))

@@ -35,11 +35,11 @@ public class ShareSDKScript : MonoBehaviour
         ShareSDK.setPlatformConfig(PlatformType.WeChatTimeline, wechatConfig);
 
         //sina weibo configuration
-        Hashtable sinaWeiboConfig1 = new Hashtable();
-        sinaWeiboConfig1.Add("app_key", "YOUR_WEIBO_APP_KEY");
-        sinaWeiboConfig1.Add("app_secret", "YOUR_WEIBO_APP_SECRET");
-        sinaWeiboConfig1.Add("redirect_uri", "http://www.sharesdk.cn");
-        ShareSDK.setPlatformConfig(PlatformType.SinaWeibo, sinaWeiboConfig1);
+        Hashtable sinaWeiboConfig = new Hashtable();
+        sinaWeiboConfig.Add("app_key", "YOUR_WEIBO_APP_KEY");
+        sinaWeiboConfig.Add("app_secret", "YOUR_WEIBO_APP_SECRET");
+        sinaWeiboConfig.Add("redirect_uri", "http://www.sharesdk.cn");
+        ShareSDK.setPlatformConfig(PlatformType.SinaWeibo, sinaWeiboConfig);
 
     }
     void Update()
@@ -65,18 +65,18 @@ public class ShareSDKScript : MonoBehaviour
         Hashtable content = new Hashtable();
         content["content"] = "拯救城市";
         // This must match the path written in SceenShot. Each share overwrites the same file.
-        string imgPath2 = Application.persistentDataPath +"/01.jpg";
-        content["image"] = imgPath2;
+        string imgPath = Application.persistentDataPath +"/01.jpg";
+        content["image"] = imgPath;
         content["title"] = "test title";
         content["description"] = "test description";
         content["url"] = "http://www.mob.com";
         content["type"] = Convert.ToString((int)ContentType.Image);
 
         //注意：不使用     ShareSDK.onShareResultHandler  方法，此方法在这个版本当中已经过时
-        ShareResultEvent event_ = new ShareResultEvent(ShareResultHandler);
+        ShareResultEvent shareResultEvent = new ShareResultEvent(ShareResultHandler);
 
         /*show share menu layout                           x  y */
-        ShareSDK.showShareMenu(null, content, 100, 100, MenuArrowDirection.Up, event_);
+        ShareSDK.showShareMenu(null, content, 100, 100, MenuArrowDirection.Up, shareResultEvent);
         
     }
 

@@ -249,9 +249,9 @@ public class UnityAdsFunc : MonoBehaviour {
                 SetUIValue();
                 if (PlayerPrefs.HasKey("GameGold"))
                 {
-                    int temp = PlayerPrefs.GetInt("GameGold");
-                    temp = temp + 2000;
-                    PlayerPrefs.SetInt("GameGold", temp);
+                    int gold = PlayerPrefs.GetInt("GameGold");
+                    gold = gold + 2000;
+                    PlayerPrefs.SetInt("GameGold", gold);
                 }
                 else
                 {
