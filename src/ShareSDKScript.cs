@@ -15,12 +15,12 @@ public class ShareSDKScript : MonoBehaviour
         /*You must call this function for register a callback method that will be invoked when the asynchronous process had finished */
         ShareSDK.setCallbackObjectName("ShareWeiXin");
 
-        /**************************ShareSDK integrte step2:(initialization)****************************/
+        /**************************ShareSDK initialization****************************/
 
         /*this function provide support for initialize the ShareSDK library */
         ShareSDK.open("YOUR_SHARESDK_APP_KEY");
 
-        /************************ShareSDK integrte step3:(Assignment Platform information) ************/
+        /************************ShareSDK platform information ************/
 
         /*Have to config the Platform informations which want to be use 
         if don't want to configuration in code , you can use 
