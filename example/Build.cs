@@ -78,11 +78,11 @@ namespace Host
             return go;
         }
 
-        public static BoxCollider Box(this GameObject go, float sx, float sy, float sz, float cy = 0)
+        public static BoxCollider Box(this GameObject go, float sizeX, float sizeY, float sizeZ, float centerY = 0)
         {
             BoxCollider box = go.Add<BoxCollider>();
-            box.size = new Vector3(sx, sy, sz);
-            box.center = new Vector3(0, cy, 0);
+            box.size = new Vector3(sizeX, sizeY, sizeZ);
+            box.center = new Vector3(0, centerY, 0);
             return box;
         }
 

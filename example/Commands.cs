@@ -8,17 +8,17 @@ namespace Host
     /// <summary>The player's typed input: each command runs at least one frame.</summary>
     public static class Commands
     {
-        static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+        static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
 
         /// <summary>Runs one command line; false once the game quits.</summary>
         public static bool Run(string line)
         {
-            string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            if (w.Length == 0) return true;
-            switch (w[0])
+            string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) return true;
+            switch (words[0])
             {
                 case "wait":
-                    Engine.Run(F(w[1]));
+                    Engine.Run(Number(words[1]));
                     break;
                 case "press":
                     Press(line.Trim().Substring(6).Trim());
@@ -27,14 +27,14 @@ namespace Host
                 case "tap":
                 case "drag":
                     // A tap releases where it pressed, a drag at its second point, one frame later.
-                    int release = w[0] == "tap" ? 1 : 3;
-                    Engine.Mouse(F(w[1]), F(w[2]), true);
+                    int release = words[0] == "tap" ? 1 : 3;
+                    Engine.Mouse(Number(words[1]), Number(words[2]), true);
                     Engine.Frame();
-                    Engine.Mouse(F(w[release]), F(w[release + 1]), false);
+                    Engine.Mouse(Number(words[release]), Number(words[release + 1]), false);
                     Engine.Frame();
                     break;
                 case "key":
-                    Engine.Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1]));
+                    Engine.Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
                     Engine.Frame();
                     break;
                 case "show":
@@ -50,7 +50,7 @@ namespace Host
                     Engine.Send("OnApplicationQuit");
                     return false;
                 default:
-                    Console.WriteLine("unknown command: " + w[0]);
+                    Console.WriteLine("unknown command: " + words[0]);
                     break;
             }
             return true;
