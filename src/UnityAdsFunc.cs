@@ -88,20 +88,18 @@ public class UnityAdsFunc : MonoBehaviour {
             {
                 if (PlayerPrefs.HasKey("systemBackTimeStr"))
                 {
-                    // backT holds the saved launch time (this run) and launT holds the saved back
-                    // time.
-                    string[] backT = PlayerPrefs.GetString("systemLaunchTimeStr").Split(':');
-                    string[] launT = PlayerPrefs.GetString("systemBackTimeStr").Split(':');
+                    string[] launchParts = PlayerPrefs.GetString("systemLaunchTimeStr").Split(':');
+                    string[] backParts = PlayerPrefs.GetString("systemBackTimeStr").Split(':');
 
                     //同一小时
-                    if (launT[0] == backT[0])
+                    if (backParts[0] == launchParts[0])
                     {
                         // Within the same hour, elapsed time is the difference in
                         // minute*60+second. Example: back at 20:00, launch at 25:30 gives 330 s,
                         // so 900 leaves 570. An earlier launch time is the same hour a day later.
-                        int backTime = Convert.ToInt32(launT[1])*60 + Convert.ToInt32(launT[2]);
-                        int launTime = Convert.ToInt32(backT[1])*60 + Convert.ToInt32(backT[2]);
-                        if ((launTime - backTime) >= countDownTimeInt || launTime < backTime)
+                        int backTime = Convert.ToInt32(backParts[1])*60 + Convert.ToInt32(backParts[2]);
+                        int launchTime = Convert.ToInt32(launchParts[1])*60 + Convert.ToInt32(launchParts[2]);
+                        if ((launchTime - backTime) >= countDownTimeInt || launchTime < backTime)
                         {
                             countDownTimeInt = 0;
                             PlayerPrefs.SetInt("CountDownTime", countDownTimeInt);
@@ -110,20 +108,20 @@ public class UnityAdsFunc : MonoBehaviour {
                         }
                         else
                         {
-                            countDownTimeInt = countDownTimeInt - (launTime - backTime);
+                            countDownTimeInt = countDownTimeInt - (launchTime - backTime);
                             PlayerPrefs.SetInt("CountDownTime", countDownTimeInt);
                             isCanShowAds = false;
                             GameObjActiveControl(false);
                         }
                     }
-                    else if ((launT[0] == "12" && backT[0] == "01") || (launT[0] == "23" && backT[0] == "00"))
+                    else if ((backParts[0] == "12" && launchParts[0] == "01") || (backParts[0] == "23" && launchParts[0] == "00"))
                     {
                         // Across one hour boundary, elapsed time is the seconds left in the back
                         // hour plus the seconds into the launch hour. Example: back at 58:00,
                         // launch at 03:00 gives 120 + 180 = 300.
-                        int backTime = 3600 - Convert.ToInt32(launT[1]) * 60 - Convert.ToInt32(launT[2]);
-                        int launTime = Convert.ToInt32(backT[1])*60 + Convert.ToInt32(backT[2]);
-                        if ((backTime + launTime ) >= countDownTimeInt)
+                        int backTime = 3600 - Convert.ToInt32(backParts[1]) * 60 - Convert.ToInt32(backParts[2]);
+                        int launchTime = Convert.ToInt32(launchParts[1])*60 + Convert.ToInt32(launchParts[2]);
+                        if ((backTime + launchTime ) >= countDownTimeInt)
                         {
                             countDownTimeInt = 0;
                             PlayerPrefs.SetInt("CountDownTime", countDownTimeInt);
@@ -132,7 +130,7 @@ public class UnityAdsFunc : MonoBehaviour {
                         }
                         else
                         {
-                            countDownTimeInt = countDownTimeInt - (backTime + launTime);
+                            countDownTimeInt = countDownTimeInt - (backTime + launchTime);
                             PlayerPrefs.SetInt("CountDownTime", countDownTimeInt);
                             isCanShowAds = false;
                             GameObjActiveControl(false);
@@ -142,7 +140,7 @@ public class UnityAdsFunc : MonoBehaviour {
                     {
                         // A gap of more than one hour clears the cooldown outright. Hours count round
                         // the clock, so an earlier launch hour is the next day.
-                        if ((Convert.ToInt32(backT[0]) - Convert.ToInt32(launT[0]) + 24) % 24 > 1)
+                        if ((Convert.ToInt32(launchParts[0]) - Convert.ToInt32(backParts[0]) + 24) % 24 > 1)
                         {
                             countDownTimeInt = 0;
                             PlayerPrefs.SetInt("CountDownTime", countDownTimeInt);
@@ -151,9 +149,9 @@ public class UnityAdsFunc : MonoBehaviour {
                         }
                         else
                         {
-                            int backTime = 3600 - Convert.ToInt32(launT[1]) * 60 - Convert.ToInt32(launT[2]);
-                            int launTime = Convert.ToInt32(backT[1]) * 60 + Convert.ToInt32(backT[2]);
-                            if ((backTime + launTime ) >= countDownTimeInt)
+                            int backTime = 3600 - Convert.ToInt32(backParts[1]) * 60 - Convert.ToInt32(backParts[2]);
+                            int launchTime = Convert.ToInt32(launchParts[1]) * 60 + Convert.ToInt32(launchParts[2]);
+                            if ((backTime + launchTime ) >= countDownTimeInt)
                             {
                                 countDownTimeInt = 0;
                                 PlayerPrefs.SetInt("CountDownTime", countDownTimeInt);
@@ -162,7 +160,7 @@ public class UnityAdsFunc : MonoBehaviour {
                             }
                             else
                             {
-                                countDownTimeInt = countDownTimeInt - (backTime + launTime);
+                                countDownTimeInt = countDownTimeInt - (backTime + launchTime);
                                 PlayerPrefs.SetInt("CountDownTime", countDownTimeInt);
                                 isCanShowAds = false;
                                 GameObjActiveControl(false);  
