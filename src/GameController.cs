@@ -1199,12 +1199,10 @@ public class GameController : MonoBehaviour
     {
         if (adventureLevelType == AdventureLevelType.煤炭发电厂)
         {
-            AudioSource countdownTenTmpAudio = GameObject.Find("/MusicAndSound/CountdownTen").GetComponent<AudioSource>();
-            AudioSourceControl(countdownTenTmpAudio);
+            AudioSourceControl(GameObject.Find("/MusicAndSound/CountdownTen").GetComponent<AudioSource>());
         }
 
-        AudioSource roleRunTmpAudio = GameObject.Find("/MusicAndSound/RoleRun").GetComponent<AudioSource>();
-        AudioSourceControl(roleRunTmpAudio);
+        AudioSourceControl(GameObject.Find("/MusicAndSound/RoleRun").GetComponent<AudioSource>());
 
         if (currrentRole != null)
         {
